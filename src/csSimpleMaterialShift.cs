@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class csSimpleMaterialShift : MonoBehaviour {
+	public float fXPos;
+	public float fYPos;
+	public float fVX;
+	public float fVY = 0.1f;
+
+// Use this for initialization
+	void Start () {
+		SetPos(fXPos, fYPos);		
+		// Set after SetPos, so the initial offset uses the serialized fVY while scrolling uses
+		// 0.2.
+		fVY = 0.2f;
+	}
+	
+	public void SetPos(float x, float y) {
+		// The y offset comes from fVY, not from y.
+		renderer.material.mainTextureOffset = new Vector2(x, fVY);
+	}		
+	public void SetMaterial(Material mat) {
+		renderer.material = mat;
+	}		
+	public void SetVelocity(float vx, float vy) {
+		fVX = vx;
+		fVY = vy;
+	}		
+	void Update () {
+		renderer.material.mainTextureOffset = new Vector2(renderer.material.mainTextureOffset.x + fVX * Time.deltaTime,
+															renderer.material.mainTextureOffset.y + fVY * Time.deltaTime);
+	
+	}
+}

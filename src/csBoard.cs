@@ -951,7 +951,7 @@ public class csBoard :  csMobileHelper
 			{	//허무하게 끝나버리거나 허무하게 한쪽이 장수하는 이벤트.
 				string strMsg = string.Format(csText.get(msg), GetPlayerSideName());
 				if( msg == csText.Type.INFO_CHECKMATE )
-					strMsg = csText.get(GetPlayerSide()? csText.Type.INFO_BLACK_WINS : csText.Type.INFO_WHITE_WINS) + strMsg;
+					strMsg = csText.get(GetPlayerSide()? csText.Type.DLG_HANWIN : csText.Type.DLG_CHOWIN) + strMsg;
 				csGame.ShortMsgQue.Enqueue( new csAlarmMessage(strMsg, csGame.theGame.sndAccepted));
 			}
 			return;

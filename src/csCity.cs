@@ -85,7 +85,7 @@ public class csCity : csMobileHelper {
 	}
 
 	public static void	setOpen( int nType ) {
-		csAchievement.Open( csAchievement.Type.CITY_TOKYO + nType );
+		csAchievement.Open( csAchievement.Type.Seoul + nType );
 		// Masking to 0..63 keeps the shift inside a 64-bit long; isOpened does not mask, so nType
 		// must already be below 64.
 		status	|= 1L << (nType & 0x3F);

@@ -91,19 +91,19 @@ public class csClock : csMobileHelper {
 					}
 					else {
 						tmLeft		= 30;
-						if ( csBoard.GetPlayerType( RID ) == csBoard.Player.User )
+						if ( csBoard.GetPlayerType( RID ) == csBoard.PLAYER_TYPE.LOCAL )
 							StartCoroutine( "playCountDown" );
 					}
 				}
 				else
 				{
-					if ( nCountDown < nMaxCD && csBoard.GetPlayerType( RID ) == csBoard.Player.User )
+					if ( nCountDown < nMaxCD && csBoard.GetPlayerType( RID ) == csBoard.PLAYER_TYPE.LOCAL )
 						PlayOneShot( tickSound );
 				}
 			}
 			else {
 				// With main time left, the tick only sounds while in the last period.
-				if ( nCountDown == 0 && csBoard.GetPlayerType( RID ) == csBoard.Player.User )
+				if ( nCountDown == 0 && csBoard.GetPlayerType( RID ) == csBoard.PLAYER_TYPE.LOCAL )
 					PlayOneShot( tickSound );
 			}
 			bDirty= true;

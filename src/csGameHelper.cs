@@ -66,7 +66,7 @@ public class csGameHelper : csMobileHelper
 	/// <summary>
 	/// Returns false when video ads are off in options or the Java call throws.
 	/// </summary>
-	public bool IsRewardVideoAvailable(bool bCheckCoolTime)
+	public bool IsRewardVideoAvailable(bool bCheckCoolTime = false)
 	{
 		try {
 			if (csOption.bVideoAds) {

@@ -146,7 +146,7 @@ public class csMainMenu : csMobileHelper
 			
 		SeasonDay.UpdateText(r);
 		// Round text is picked by offsetting from LADDER_R1 by the player's LC value.
-		mtRound.UpdateText(csText.get(csText.Type.LADDER_R1+csGame.my.LC));
+		mtRound.UpdateText(csText.get(csText.Type.DLG_LC+csGame.my.LC));
 		TextMode.UpdateText(csLocale.getLocalLanguage().Replace(' ', '\n') + 
 				(csLocale.resultLanguage==csLocale.orgLanguage ? string.Empty :
 				"\n(" + (csText.nTranslated<0 ? "..." : (csText.nTranslated + " %")) + ")"));

@@ -114,17 +114,17 @@ public class csOption : csMobileHelper
 
 	private void updateDisplay()
 	{
-		setText(txtMusic, csText.get(bMusic ? csText.Type.YES : csText.Type.NO));
-		setText(txtEffect, csText.get(bEffect ? csText.Type.YES : csText.Type.NO));
-		setText(txtVoice, csText.get(bChat ? csText.Type.YES : csText.Type.NO));
-		setText(txtView, csText.get(bTopView ? csText.Type.OPT_TOP : csText.Type.OPT_PERSPACTIVE));
-		setText(txtMove, csText.get(bDoubleClick ? csText.Type.CLICK_D_CLICK : csText.Type.SINGLE_CLICK));
-		setText(txtCheck, csText.get(bCheckAlarm ? csText.Type.YES : csText.Type.NO));
-		setText(txtHeat, csText.get(bHeatReduce ? csText.Type.YES : csText.Type.NO));
-		setText(txtVideoAds, csText.get(bVideoAds ? csText.Type.YES : csText.Type.NO));
+		setText(txtMusic, csText.get(bMusic ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
+		setText(txtEffect, csText.get(bEffect ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
+		setText(txtVoice, csText.get(bChat ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
+		setText(txtView, csText.get(bTopView ? csText.Type.OPT_TOP : csText.Type.OPT_SIDE));
+		setText(txtMove, csText.get(bDoubleClick ? csText.Type.OPT_DOUBLE : csText.Type.OPT_ONE));
+		setText(txtCheck, csText.get(bCheckAlarm ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
+		setText(txtHeat, csText.get(bHeatReduce ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
+		setText(txtVideoAds, csText.get(bVideoAds ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
 		// Relies on OPT_CHESS_PIECE1 being followed by one text type per piece set; nPieceSet
 		// ranges 0 to MAX_PIECE_SET - 1.
-		setText(txtChessPiece, csText.get(csText.Type.OPT_CHESS_PIECE1 + nPieceSet));
+		setText(txtChessPiece, csText.get(csText.Type.GRP_STANDARD + nPieceSet));
 		csRanker.SetNationFlag(NationFlag, csGameHelper.ISOCOUNTRY);
 		msName.UpdateText(csGame.my.Name, 0, 0);
 	}

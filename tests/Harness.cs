@@ -1,0 +1,56 @@
+// Test harness: starts the server stand-in once on a free loopback port, and starts the game the way the host does.
+using System;
+using System.Linq;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Harness
+{
+	static Process server;
+	public static string Address;
+
+	/// <summary>The server stand-in, started once for the run: "127.0.0.1:port".</summary>
+	public static string Server()
+	{
+		if (server != null)
+			return Address;
+		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "ChessServer.dll") + "\" 127.0.0.1:0");
+		psi.RedirectStandardOutput = true;
+		psi.UseShellExecute = false;
+		server = Process.Start(psi);
+		string ready = server.StandardOutput.ReadLine();
+		Address = ready.Substring(ready.LastIndexOf(' ') + 1);
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
+		return Address;
+	}
+
+	/// <summary>A new device: fresh data folder, the game started from level 0 as the host starts it.</summary>
+	public static void NewDevice(bool bServer = false, int peer = 0)
+	{
+		Engine.Reset();
+		Engine.RealTime = bServer;
+		string data = Path.Combine(Path.GetTempPath(), "chess-test-" + Guid.NewGuid().ToString("N"));
+		Host.Setup(bServer ? Server() : "127.0.0.1:1", data, peer);
+		Host.Start();
+	}
+
+	/// <summary>Everything the screen shows now, one text a line.</summary>
+	public static string Screen()
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach (var kv in Host.Snapshot())
+			sb.AppendLine(kv.Value);
+		return sb.ToString();
+	}
+
+	/// <summary>Runs a host command and fails the test when it could not be done.</summary>
+	public static void Do(params string[] lines)
+	{
+		foreach (string line in lines)
+			Assert.True(Host.Command(line), line + ": " + string.Join(" | ", Host.TakeOutput()));
+	}
+}

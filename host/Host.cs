@@ -132,10 +132,11 @@ public static partial class Host
 	/// <summary>Taps (count times, quickly) the scene button with this id or label; dialog answers first when answer.</summary>
 	public static bool Press(string what, bool answer = false, int count = 1)
 	{
-		Component b = FindButton(what, answer);
+		// An immediate-mode GUI button drawn with that label first (the record list's ID field shows a number that is also a button id).
+		bool gui = !answer && Array.IndexOf(GUI.drawnItems, "Button: " + what) >= 0;
+		Component b = gui ? null : FindButton(what, answer);
 		if (b == null) {
-			// An immediate-mode GUI button drawn with that label.
-			if (!answer && Array.IndexOf(GUI.drawnItems, "Button: " + what) >= 0) {
+			if (gui) {
 				GUI.PressButton(what);
 				Settle();
 				return true;

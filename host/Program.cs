@@ -8,19 +8,22 @@ static class Program
 	{
 		string server = null, data = null;
 		int peer = 0;
+		bool realTime = true;
 		for (int i = 0; i + 1 < args.Length; i += 2) {
 			switch (args[i]) {
 			case "--server": server = args[i + 1]; break;
 			case "--data": data = args[i + 1]; break;
 			case "--peer": peer = int.Parse(args[i + 1]); break;
-			default: Console.Error.WriteLine("usage: Host [--server host:port] [--data DIR] [--peer RID]"); return 2;
+			case "--realtime": realTime = args[i + 1] != "0"; break;
+			default: Console.Error.WriteLine("usage: Host [--server host:port] [--data DIR] [--peer RID] [--realtime 0|1]"); return 2;
 			}
 		}
 		if (args.Length % 2 != 0) {
-			Console.Error.WriteLine("usage: Host [--server host:port] [--data DIR] [--peer RID]");
+			Console.Error.WriteLine("usage: Host [--server host:port] [--data DIR] [--peer RID] [--realtime 0|1]");
 			return 2;
 		}
-		Engine.RealTime = true;
+		// Frames take real time, so the network has time to answer between them; 0: game time only (scripted input).
+		Engine.RealTime = realTime;
 		Host.Setup(server, data, peer);
 		Host.Start();
 		Print();

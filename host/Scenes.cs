@@ -406,6 +406,7 @@ public static partial class Host
 		// The shop panel that the "InApps" animation shows.
 		GameObject shop = Go("InApps", u, 0, 0);
 		Btn(shop.transform, "Buy30", 8830, m, -1, 3.6f, "30 Stars");
+		Btn(shop.transform, "TapJoy", 8900, m, -3.6f, 3.6f, "Free Stars");
 		Btn(shop.transform, "Buy_Cancel", 889, m, 1.6f, 3.6f, null, csText.Type.CANCEL);
 
 		// The profile board, the champions, the season and the invitations.

@@ -128,6 +128,7 @@ public class csClock : csMobileHelper {
 	// Property
 	public void	Set( int RID, int tmLeftSecond ) {
 		this.RID	= RID;
+		bExpired	= false;
 		
 		float tmCS	= tmLeftSecond / 16f;
 		int nCountdown	= Mathf.Min((int)(tmCS/30), nMaxCD);
@@ -190,6 +191,7 @@ public class csClock : csMobileHelper {
 	
 	private void Expire() {
 		bPaused		= true;
+		bExpired	= true;
 		
 		decoLight.GetComponent<MeshRenderer>().material = Expired;
 		OnTimeoutHandler.TimeOut( RID );

@@ -89,7 +89,24 @@ public class csGame : csGameHelper
 		}
 		theGame = this;
 		DontDestroyOnLoad(gameObject);
+		// A new start: nothing of an earlier session stays.
+		if (net != null)
+			net.Close();
+		net = null;
+		my = new player();
+		champions = new player[3];
+		MainJob.Clear(); ShortMsgQue.Clear(); netMsgs.Clear(); netVoice.Clear(); levels.Clear();
+		tmJobBlock = 0; nRank = 0; nInvitation = 0; bCeremony = false; popup = false;
+		ISOCOUNTRY = string.Empty;
+		if (csRealTimeManager.Instance != null)
+			csRealTimeManager.Instance.CleanUp();
 		GetAppParameter();
+	}
+
+	// A new level has destroyed the last level's dialogs, answered or not (a network error shown as Options returns).
+	void OnLevelWasLoaded(int nLevel)
+	{
+		popup = false;
 	}
 
 	//------------------------------------------------------------ user data
@@ -106,9 +123,12 @@ public class csGame : csGameHelper
 		nUsedTurn = PlayerPrefs.GetInt("UsedTurn", 0);
 		nStar = PlayerPrefs.GetInt("Star", MAX_STAR);
 		ISOCOUNTRY = PlayerPrefs.GetString("Nation", ISOCOUNTRY);
-		// Off Android no country comes from the device's host: the system's region stands in.
+		// Off Android no country comes from the device's host: the system's region stands in, and "US"
+		// (as GetLocale's "EN") when the system has none (the invariant culture's region is "IV").
 		if (string.IsNullOrEmpty(ISOCOUNTRY))
 			ISOCOUNTRY = System.Globalization.RegionInfo.CurrentRegion.TwoLetterISORegionName;
+		if (ISOCOUNTRY == "IV")
+			ISOCOUNTRY = "US";
 		my.LOC = ISOCOUNTRY;
 		infoTexts = csText.get(csText.Type.INFO_TEXT).Split('/');
 		for (int i = 0; i < bProperty.Length; i++)
@@ -298,6 +318,23 @@ public class csGame : csGameHelper
 			mAcceptedInvitation = null;
 			csRealTimeManager.AcceptInvitation(id);
 		}
+		// After every Start of the level (the globe's cities are made in csEarth.Start).
+		RunOnUIThread(ShowCities);
+	}
+
+	/// <summary>The opened cities shine on the globe, which turns to a newly opened one.</summary>
+	void ShowCities()
+	{
+		csEarth earth = csMainMenu.goEarth ? csMainMenu.goEarth.GetComponent<csEarth>() : null;
+		if (!earth)
+			return;
+		for (int i = 0; i < 20; i++) {
+			if (csCity.isOpened(i))
+				earth.EnlightenCity(i);
+			if ((csCity.newAC & (1L << i)) != 0)
+				csMainMenu.LockEarth(i, true);
+		}
+		csCity.newAC = 0;
 	}
 
 	public void OnSelectLogin(LOGIN_TYPE type)
@@ -323,8 +360,12 @@ public class csGame : csGameHelper
 		if (net != null && net.isConnected())
 			return true;
 		net = new csNetwork(strServer);
-		if (net.Connect())
+		if (net.Connect()) {
+			// A new connection belongs to nobody: a signed-in player signs in on it again.
+			if (my.RID != 0)
+				SignIn();
 			return true;
+		}
 		net = null;
 		CreateDialog(DLG_TYPE.DLG_SIMPLE_TEXT, csText.get(csText.Type.DLG_NETWORKFAIL));
 		return false;
@@ -332,8 +373,12 @@ public class csGame : csGameHelper
 
 	void Login()
 	{
-		if (!Connect())
-			return;
+		if (Connect() && my.RID == 0)
+			SignIn();
+	}
+
+	void SignIn()
+	{
 		ShowWait(true);
 		string id = typeLogIn == LOGIN_TYPE.GooglePlay ? Social.localUser.id : my.UUID;
 		net.Request("LOGIN", (csTextFile src) => {
@@ -357,7 +402,6 @@ public class csGame : csGameHelper
 		my.RID = src.getIntArg(0);
 		my.RP = src.getIntArg(1);
 		my.LC = src.getIntArg(2);
-		int nVictory = my.Victory;
 		my.Victory = src.getIntArg(3);
 		my.Purchased = src.getIntArg(4);
 		my.UsedStar = src.getIntArg(5);
@@ -369,10 +413,6 @@ public class csGame : csGameHelper
 		my.Name = src.readNextLine();
 		my.LOC = src.readNextLine();
 		LOCs[my.RID] = my.LOC;
-		if (nVictory != 0 && my.Victory > nVictory) {
-			bCeremony = true;
-			nStar = MAX_STAR;
-		}
 		bDirty = true;
 	}
 
@@ -536,7 +576,10 @@ public class csGame : csGameHelper
 				CallLevel(2);
 			break;
 		case csNetwork.PUSH_OPPONENT_LEFT:
-			csBoard.OnPlayerDisconect(nt.ReadInt());
+			// Only for the board on screen: queued elsewhere, the quit waits for the next board
+			// (a replay) and stops that player's side there.
+			if (Application.loadedLevel == 2)
+				csBoard.OnPlayerDisconect(nt.ReadInt());
 			break;
 		}
 	}
@@ -584,8 +627,14 @@ public class csGame : csGameHelper
 		if (!Connect())
 			return;
 		net.Request("GAME_RESULT", (csTextFile src) => {
+			int nVictory = my.Victory;
 			if (src.readScene(1))
 				ReadAccount(src);
+			// A won final (one more victory, the first too) shows the victory ceremony and fills the stars.
+			if (my.Victory > nVictory) {
+				bCeremony = true;
+				nStar = MAX_STAR;
+			}
 		}, my.RID, nGameRID, nResult, (int)how);
 	}
 

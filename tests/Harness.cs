@@ -12,6 +12,12 @@ public static class Harness
 {
 	static Process server;
 	public static string Address;
+	/// <summary>The server stand-in's lines, one a request: "[rid] COMMAND(args) -> first reply line".</summary>
+	public static readonly System.Collections.Concurrent.ConcurrentQueue<string> ServerLog = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
+	// The repository's text assets (Resources/), wherever the tests were built (--artifacts-path).
+	static Harness() { Resources.RootPath = Path.Combine(Root(), "Resources"); }
+	static string Root([System.Runtime.CompilerServices.CallerFilePath] string f = "") { return Path.GetDirectoryName(Path.GetDirectoryName(f)); }
 
 	/// <summary>The server stand-in, started once for the run: "127.0.0.1:port".</summary>
 	public static string Server()
@@ -24,6 +30,8 @@ public static class Harness
 		server = Process.Start(psi);
 		string ready = server.StandardOutput.ReadLine();
 		Address = ready.Substring(ready.LastIndexOf(' ') + 1);
+		// Read all the time, so that the server never blocks on a full output pipe.
+		new System.Threading.Thread(() => { string l; while ((l = server.StandardOutput.ReadLine()) != null) ServerLog.Enqueue(l); }) { IsBackground = true }.Start();
 		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
 		return Address;
 	}

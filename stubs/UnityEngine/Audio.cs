@@ -41,8 +41,10 @@ namespace UnityEngine
 
 		public void Play() { tStart = Time.time; tPaused = -1; }
 		public void Play(ulong delay) { Play(); }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
+		// The one-shot clips played, in order (what a listener would have heard).
+		public System.Collections.Generic.List<AudioClip> oneShots = new System.Collections.Generic.List<AudioClip>();
+		public void PlayOneShot(AudioClip c) { oneShots.Add(c); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { oneShots.Add(c); }
 		public void Stop() { tStart = -1; tPaused = -1; }
 
 		float Elapsed { get { return tStart < 0 ? 0 : ((tPaused >= 0 ? tPaused : Time.time) - tStart) * Math.Abs(pitch); } }

@@ -17,7 +17,8 @@ public class Account
 
 public class Game
 {
-	public int Id, White, Black, LT1, LT2, How;
+	public const int FULL_TIME = 6240;				// a clock's whole time in 1/16 s, as csBoard sets it at the start
+	public int Id, White, Black, LT1 = FULL_TIME, LT2 = FULL_TIME, How;	// left times: full until that side reports
 	public int? Result;								// 1 white won, -1 black won, 0 draw, 101/102 no score; null = running
 	public bool Private;
 	public long Time;

@@ -736,8 +736,11 @@ public class csGame : csGameHelper
 				UseTurn(JOB.FIND_MATCH);
 			break;
 		case DLG_TYPE.DLG_SIMPLE_TEXT_YN:
+			if (bYes)
+				ShowRewardVideo(true);
+			break;
 		case DLG_TYPE.DLG_GET_REWARD_REPLAY:
-			if (dialog.nResult == 3 || (bYes && (DLG_TYPE)dialog.nDlgID == DLG_TYPE.DLG_SIMPLE_TEXT_YN))
+			if (dialog.nResult == 2)
 				ShowRewardVideo(true);
 			else if (bYes)
 				BuyWithStar(dialog.nParam);

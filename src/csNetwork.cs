@@ -1,4 +1,4 @@
-// csNetwork: the game's own TCP client to the game server, written from its callers (protocol: notes/net-api.md).
+// csNetwork: the game's own TCP client to the game server, written from its callers.
 // One connection; frames are an int32 length then a body (int32 kind + fields, little-endian, strings as int32 length + UTF-8).
 // A receive thread hands relayed game messages to csGame.netMsgs / netVoice / cbOnTextMessage, request replies (csTextFile)
 // and server pushes to the main thread through csGame.theGame.RunOnUIThread.

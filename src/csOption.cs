@@ -301,10 +301,7 @@ public class csOption : csMobileHelper
 			{
 				CloseKeyboard();
 			}
-
-			// Checked after cancel; keyboard is null by then, so keyboard.done would throw if both
-			// flags were set in one frame.
-			if (keyboard.done)
+			else if (keyboard.done)
 			{
 				// Trimmed name is limited to 16 UTF-8 bytes, not 16 characters.
 				csGame.my.Name = makeShort(keyboard.text.Trim(), 16);

@@ -1,5 +1,5 @@
 // csTextFile: the game's own scene-structured text (server replies and text assets), written from its callers.
-// Format (see notes/net-api.md):
+// Format:
 //	#<scene> [integer args...]		a header line opens scene <scene>; args are separated by spaces or tabs
 //	text lines						the lines after it are the scene's text ("##" at line start = a literal '#')
 // Lines before the first header are ignored. After parsing, the file stands on its first scene.

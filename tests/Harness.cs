@@ -22,27 +22,35 @@ public static class Harness
 	/// <summary>The server stand-in, started once for the run: "127.0.0.1:port".</summary>
 	public static string Server()
 	{
-		if (server != null)
-			return Address;
-		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "ChessServer.dll") + "\" 127.0.0.1:0");
-		psi.RedirectStandardOutput = true;
-		psi.UseShellExecute = false;
-		server = Process.Start(psi);
-		string ready = server.StandardOutput.ReadLine();
-		Address = ready.Substring(ready.LastIndexOf(' ') + 1);
-		// Read all the time, so that the server never blocks on a full output pipe.
-		new System.Threading.Thread(() => { string l; while ((l = server.StandardOutput.ReadLine()) != null) ServerLog.Enqueue(l); }) { IsBackground = true }.Start();
-		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
+		if (server == null)
+			server = StartServer(out Address, ServerLog);
 		return Address;
 	}
 
-	/// <summary>A new device: fresh data folder, the game started from level 0 as the host starts it.</summary>
-	public static void NewDevice(bool bServer = false, int peer = 0)
+	/// <summary>Starts a server stand-in on a free loopback port, args after its address (the first account number); its lines
+	/// go to log when one is given. It ends with the run at the latest.</summary>
+	public static Process StartServer(out string address, System.Collections.Concurrent.ConcurrentQueue<string> log = null, string args = "")
+	{
+		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "ChessServer.dll") + "\" 127.0.0.1:0 " + args);
+		psi.RedirectStandardOutput = true;
+		psi.UseShellExecute = false;
+		Process p = Process.Start(psi);
+		string ready = p.StandardOutput.ReadLine();
+		address = ready.Substring(ready.LastIndexOf(' ') + 1);
+		// Read all the time, so that the server never blocks on a full output pipe.
+		new System.Threading.Thread(() => { string l; while ((l = p.StandardOutput.ReadLine()) != null) if (log != null) log.Enqueue(l); }) { IsBackground = true }.Start();
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { p.Kill(); } catch { } };
+		return p;
+	}
+
+	/// <summary>A new device: fresh data folder, the game started from level 0 as the host starts it (on the run's server,
+	/// or on the given one).</summary>
+	public static void NewDevice(bool bServer = false, int peer = 0, string server = null)
 	{
 		Engine.Reset();
-		Engine.RealTime = bServer;
+		Engine.RealTime = bServer || server != null;
 		string data = Path.Combine(Path.GetTempPath(), "chess-test-" + Guid.NewGuid().ToString("N"));
-		Host.Setup(bServer ? Server() : "127.0.0.1:1", data, peer);
+		Host.Setup(server ?? (bServer ? Server() : "127.0.0.1:1"), data, peer);
 		Host.Start();
 	}
 

@@ -54,17 +54,17 @@ public class RecordGames : IDisposable
 
 	public void Dispose() { try { Directory.Delete(Data, true); } catch { } }
 
-	/// <summary>A bare client of the server stand-in (notes/net-api.md wire): requests and their reply texts.</summary>
-	class Raw : IDisposable
+	/// <summary>A bare client of the server stand-in (csNetwork's frames: int32 length, kind, fields): requests and their reply texts.</summary>
+	public class Raw : IDisposable
 	{
 		TcpClient c;
 		BinaryReader r;
 		BinaryWriter w;
 		int id;
 
-		public Raw()
+		public Raw(string server = null)
 		{
-			string[] a = Harness.Server().Split(':');
+			string[] a = (server ?? Harness.Server()).Split(':');
 			c = new TcpClient(a[0], int.Parse(a[1]));
 			r = new BinaryReader(c.GetStream());
 			w = new BinaryWriter(c.GetStream());
@@ -254,5 +254,36 @@ public class RecordTests : IClassFixture<RecordGames>, IDisposable
 		Assert.Equal(2, Application.loadedLevel);
 		Harness.Do("press Exit", "answer Exit", "press Back", "press Back", "press Records", "wait 0.5", "press Favorite Games", "wait 0.5");
 		Assert.Matches(g.Pager + "|Second", Assert.Single(Rows()));
+	}
+
+	[Fact]
+	public void AnAccountUpTo100LooksUpRecordsByIdAndAnUnknownIdShowsNobody()
+	{
+		// a server whose accounts start at 1: this device is 1, and wins a game against 2
+		string server;
+		Harness.StartServer(out server, null, "1");
+		Harness.NewDevice(false, 0, server);
+		Harness.Do("press Agree", "press Login as guest", "wait 1");
+		Assert.Equal(1, csGame.my.RID);
+		using (RecordGames.Raw x = new RecordGames.Raw(server), y = new RecordGames.Raw(server)) {
+			x.Req("LOGIN", 0, csGame.my.UUID, "", "");
+			int ridY = y.Login("Second");
+			x.Req("FIND_MATCH", 1);
+			int gid = int.Parse(y.Req("FIND_MATCH", ridY).Split(' ', '\n')[2]);
+			x.Req("GAME_RESULT", 1, gid, x.Req("CURRENT_GAME", 1, gid).Split(' ')[3] == "1" ? 1 : -1, 3);
+		}
+		Harness.Do("press Records", "wait 0.5", "press 1", "type 2", "done", "wait 0.5");
+		Assert.Equal("Second", csDlgRecordList.NPlayer.Name);
+		Assert.Contains("Lose(0 Moves)", Assert.Single(Rows()));
+		// letters: the number pad keeps the digits; nobody has 12: no rows, no name
+		Harness.Do("press 2", "type 12a", "done", "wait 0.5");
+		Assert.Equal(12, csDlgRecordList.NID);
+		Assert.Empty(Rows());
+		Assert.Equal(string.Empty, csDlgRecordList.NPlayer.Name);
+		Assert.Empty(Engine.Exceptions);
+		// cancel: my own records again
+		Harness.Do("press 12", "cancel", "wait 0.5");
+		Assert.Equal(csGame.my.Name, csDlgRecordList.NPlayer.Name);
+		Assert.Contains("Win(0 Moves)", Assert.Single(Rows()));
 	}
 }

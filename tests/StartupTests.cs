@@ -108,7 +108,11 @@ public class StartupTests : IDisposable
 	public void NameChangeIsCutTo16BytesAndSentToTheServer()
 	{
 		SignInWithGoogle();
-		Harness.Do("press Options", "press Account", "type 가나다라마바사아", "done");
+		string name = csGame.my.Name;
+		Harness.Do("press Options", "press Account", "type Bob", "cancel");
+		Assert.Equal(name, csGame.my.Name);
+		Assert.Empty(Engine.Exceptions);
+		Harness.Do("press Account", "type 가나다라마바사아", "done");
 		Engine.RealTime = true;
 		Harness.Do("press Main Menu", "wait 1");
 		Assert.Equal("가나다라마", csGame.my.Name);

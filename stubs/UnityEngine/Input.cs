@@ -125,13 +125,14 @@ namespace UnityEngine
 			return k;
 		}
 
-		/// <summary>Host: the user types text (replacing what is there); with submit the Done key follows a frame later (the scripts see the text while active first).</summary>
+		/// <summary>Host: the user types text (replacing what is there; a number pad has digits only); with submit the Done key follows a frame later (the scripts see the text while active first).</summary>
 		public void HostType(string text, bool submit)
 		{
 			m_text = text ?? string.Empty;
+			if (type == TouchScreenKeyboardType.NumberPad) m_text = new string(Array.FindAll(m_text.ToCharArray(), char.IsAsciiDigit));
 			if (submit) { closeKind = 1; closeFrame = Time.frameCount + 2; }
 		}
-		/// <summary>Host: the user closes the keyboard with Back/Cancel (seen from the next frame).</summary>
+		/// <summary>Host: the user closes the keyboard with Back/Cancel (seen from the next frame; done too, as the engine reports it).</summary>
 		public void HostCancel() { closeKind = 2; closeFrame = Time.frameCount + 1; }
 
 		void Advance()
@@ -139,7 +140,8 @@ namespace UnityEngine
 			if (m_active && Time.frameCount >= closeFrame)
 			{
 				m_active = false;
-				if (closeKind == 1) m_done = true; else m_canceled = true;
+				m_done = true;
+				m_canceled = closeKind == 2;
 			}
 		}
 

@@ -1,5 +1,5 @@
 // Stand-in for the game's server (continued): accounts, matchmaking, relay, games, records and ranking, all in memory.
-// Every reply is csTextFile text computed from what clients sent (layouts: notes/net-api.md).
+// Every reply is csTextFile text ("#scene args" header lines, then text lines) computed from what clients sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,7 +53,9 @@ public class Lobby
 	Dictionary<int, int> wantPrivate = new Dictionary<int, int>();
 	List<int> queue = new List<int>();
 	Random rnd = new Random();
-	int nextRid = 1001, nextGame = 1, season = Season();
+	int nextRid, nextGame = 1, season = Season();
+
+	public Lobby(int firstRid) { nextRid = firstRid; }
 
 	static int Season() { DateTime d = DateTime.UtcNow; return d.Year * 4 + (d.Month - 1) / 3; }
 	static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -309,8 +311,8 @@ public class Lobby
 	{
 		Account who;
 		Txt t = new Txt();
-		if (!accounts.TryGetValue(nid, out who))
-			return t.Scene(1, nid, type, 1, 1).ToString();
+		if (!accounts.TryGetValue(nid, out who))		// nobody: an empty header (no games, no name, no nation)
+			return (rf == 0 ? t.Scene(2).Line("").Line("") : t).Scene(1, nid, type, 1, 1).ToString();
 		if (rf == 0)		// no picture URLs here: the imgURL line is left out (csTextFile reads null)
 			t.Scene(2, who.Win, who.Draw, who.Lose).Line(who.Name).Line(who.LOC);
 		IEnumerable<Game> list = games.Values.Where(g => g.Ranked);

@@ -1,6 +1,6 @@
-// Stand-in for the game's server: a console program on the loopback address that speaks csNetwork's protocol
-// (notes/net-api.md): length-prefixed binary frames over TCP; request replies are csTextFile text.
-// Usage: ChessServer [host:port | port]   (default 127.0.0.1:7777)
+// Stand-in for the game's server: a console program on the loopback address that speaks csNetwork's protocol:
+// length-prefixed binary frames over TCP; request replies are csTextFile text.
+// Usage: ChessServer [host:port | port] [first account number]   (defaults 127.0.0.1:7777, 1001)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,15 +18,15 @@ public static class Program
 		string host = "127.0.0.1", s = args.Length > 0 ? args[0] : "7777";
 		int i = s.LastIndexOf(':');
 		if (i >= 0) { host = s.Substring(0, i); s = s.Substring(i + 1); }
-		int port;
-		if (!int.TryParse(s, out port)) {
-			Console.Error.WriteLine("usage: ChessServer [host:port | port]");
+		int port, firstRid = 1001;
+		if (!int.TryParse(s, out port) || args.Length > 1 && !int.TryParse(args[1], out firstRid)) {
+			Console.Error.WriteLine("usage: ChessServer [host:port | port] [first account number]");
 			return 2;
 		}
 		TcpListener listener = new TcpListener(IPAddress.Parse(host == "localhost" ? "127.0.0.1" : host), port);
 		listener.Start();
 		Console.WriteLine("ChessServer ready on {0}:{1}", host, ((IPEndPoint)listener.LocalEndpoint).Port);
-		Lobby lobby = new Lobby();
+		Lobby lobby = new Lobby(firstRid);
 		while (true) {
 			Session c = new Session(listener.AcceptTcpClient(), lobby);
 			Thread t = new Thread(c.Run);

@@ -366,7 +366,7 @@ public class csGame : csGameHelper
 				SignIn();
 			return true;
 		}
-		net = null;
+		// The closed connection stays: it refuses to send, and the next request tries a new one.
 		CreateDialog(DLG_TYPE.DLG_SIMPLE_TEXT, csText.get(csText.Type.DLG_NETWORKFAIL));
 		return false;
 	}
@@ -586,7 +586,6 @@ public class csGame : csGameHelper
 
 	public void OnDisconnected()
 	{
-		net = null;
 		if (!bBlockReturnOnDisconnect && nGameRID != 0)
 			ShortMsgQue.Enqueue(new csAlarmMessage(infoTexts[1], sndWarnning));
 	}
@@ -630,10 +629,11 @@ public class csGame : csGameHelper
 			int nVictory = my.Victory;
 			if (src.readScene(1))
 				ReadAccount(src);
-			// A won final (one more victory, the first too) shows the victory ceremony and fills the stars.
+			// A won final (one more victory, the first too) shows the victory ceremony and fills the stars (kept and reported).
 			if (my.Victory > nVictory) {
 				bCeremony = true;
 				nStar = MAX_STAR;
+				UpdateTurn();
 			}
 		}, my.RID, nGameRID, nResult, (int)how);
 	}
@@ -671,6 +671,8 @@ public class csGame : csGameHelper
 			nCountDown = MATCH_TIMEOUT;
 			break;
 		case DLG_TYPE.DLG_WAIT4RESPONSE:
+			// The invitation's wait (csRealTimeManager): kept and closed as the other waiting dialogs are.
+			CloseWait();
 			texts = new object[] { csText.get(csText.Type.GP_MATCH_WAIT), csText.get(csText.Type.CANCEL) };
 			nCountDown = -1;
 			break;
@@ -701,7 +703,10 @@ public class csGame : csGameHelper
 		if (cam)
 			go.transform.rotation = cam.transform.rotation;
 		popup = true;
-		return go.GetComponent<csDialog>();
+		csDialog dialog = go.GetComponent<csDialog>();
+		if (type == DLG_TYPE.DLG_WAIT4RESPONSE)
+			dlgWait = dialog;
+		return dialog;
 	}
 
 	/// <summary>Answers of the dialogs made by CreateDialog; nResult is the index of the chosen button, -1 when the countdown ran out.</summary>

@@ -13,11 +13,11 @@ public class MatchTests : IDisposable
 	public void Dispose() { Host.SettleFrames = 15; }
 
 	// The other player: a host process whose frames take no real time, so its taps are quick.
-	static Peer Fast(int peer = 0) { return new Peer(peer, null, false); }
+	static Peer Fast(int peer = 0, string server = null) { return new Peer(peer, null, false, server); }
 
-	static void SignIn(bool google = false)
+	static void SignIn(bool google = false, string server = null)
 	{
-		Harness.NewDevice(true);
+		Harness.NewDevice(true, 0, server);
 		Harness.Do("press Agree", google ? "press Sign in with Google" : "press Login as guest", "wait 1");
 		Assert.NotEqual(0, csGame.my.RID);
 	}
@@ -142,6 +142,7 @@ public class MatchTests : IDisposable
 			PlayGamesPlatform.PeerRID = SignIn(b, true);		// the host's --peer
 			Harness.Do("press Invite", "wait 0.3");
 			Assert.Contains(csGame.infoTexts[5], Harness.Screen());
+			Assert.DoesNotContain(csText.get(csText.Type.GP_MATCH_WAIT), Harness.Screen());	// the invitation's wait is closed
 			Assert.Equal(csGame.MAX_STAR - 1, csGame.nStar);
 			b.Do("invitation", "press Invite");		// taken from the inbox
 			b.Expect("wait for opponent");
@@ -222,8 +223,10 @@ public class MatchTests : IDisposable
 			Assert.Equal(csGame.MAX_STAR - 1, csGame.nStar);
 			FastForward(62);
 			Assert.Contains("Matching failed", Harness.Screen());
+			Assert.DoesNotContain(csText.get(csText.Type.GP_MATCH_WAIT), Harness.Screen());	// nothing is left under it
 			Assert.Equal(csGame.MAX_STAR, csGame.nStar);
 			Harness.Do("answer OK");
+			Assert.DoesNotContain("dialog:", Harness.Screen());
 			// a ranked game where the peer is paired but does not enter: void after 30 s
 			SignIn(b);
 			b.Do("press Start");
@@ -256,5 +259,52 @@ public class MatchTests : IDisposable
 			b.Do("answer Cancel");
 			WaitFor("refused the draw");
 		}
+	}
+
+	[Fact]
+	public void ADroppedConnectionShowsTheDisconnectMessageAndExitStillLeaves()
+	{
+		string server;
+		System.Diagnostics.Process stopped = Harness.StartServer(out server);
+		using (Peer b = Fast(0, server)) {
+			SignIn(false, server);
+			SignIn(b);
+			StartRanked(b);
+			Play(b, 0, "e2e4", "e7e5");
+			stopped.Kill();
+			WaitFor(csGame.infoTexts[1]);
+			Harness.Do("wait 1", IamWhite() ? "tap g1" : "tap g8");
+			Assert.Empty(Engine.Exceptions);
+			Harness.Do("press Exit", "answer Exit", "wait 0.5");
+			Assert.Equal(1, Application.loadedLevel);
+		}
+	}
+
+	[Fact]
+	public void AWonFinalKeepsTheStarsFullAfterARestart()
+	{
+		using (Peer b = Fast()) {
+			Harness.NewDevice(true);
+			Harness.Do("press Agree");
+			// two ranked wins in a row already: the next is the final
+			using (RecordGames.Raw x = new RecordGames.Raw(), y = new RecordGames.Raw()) {
+				x.Login("", csGame.my.UUID);
+				y.Login("Second");
+				x.Beat(y, 2);
+			}
+			Harness.Do("press Login as guest", "wait 1");
+			SignIn(b);
+			StartRanked(b);
+			Play(b, 0, "e2e4", "e7e5", "g1f3", "b8c6");
+			b.Do("press Exit", "answer Give up", "answer Give up");
+			WaitFor("has given up");
+			Harness.Do("wait 0.5");
+		}
+		Assert.Equal(1, csGame.my.Victory);
+		string data = Application.persistentDataPath;
+		Engine.Reset();
+		Host.Setup(null, data);
+		Host.Start();
+		Assert.Equal(csGame.MAX_STAR, csGame.nStar);
 	}
 }

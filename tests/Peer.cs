@@ -19,14 +19,14 @@ public sealed class Peer : IDisposable
 	public readonly string Data;
 	readonly bool real;
 
-	/// <summary>Starts the host on Harness.Server() with a fresh data folder (or the given one) and Play Games peer RID;
+	/// <summary>Starts the host on Harness.Server() (or the given server) with a fresh data folder (or the given one) and Play Games peer RID;
 	/// returns at once, the host starts meanwhile. realTime false: its frames take no real time ("wait 1" does not wait
 	/// for the server; Expect does), so its commands are quick.</summary>
-	public Peer(int peerRid = 0, string data = null, bool realTime = true)
+	public Peer(int peerRid = 0, string data = null, bool realTime = true, string server = null)
 	{
 		real = realTime;
 		Data = data ?? Path.Combine(Path.GetTempPath(), "chess-peer-" + Guid.NewGuid().ToString("N"));
-		string args = "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --server " + Harness.Server() + " --data \"" + Data + "\"";
+		string args = "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --server " + (server ?? Harness.Server()) + " --data \"" + Data + "\"";
 		if (!realTime)
 			args += " --realtime 0";
 		if (peerRid != 0)

@@ -42,13 +42,9 @@ public class RecordGames : IDisposable
 		}
 		// Pager wins eleven ranked games against another account.
 		using (Raw x = new Raw(), y = new Raw()) {
-			int ridX = x.Login(Pager), ridY = y.Login("Second");
-			for (int i = 0; i < 11; i++) {
-				Assert.StartsWith("#1 0", x.Req("FIND_MATCH", ridX));
-				int gid = int.Parse(y.Req("FIND_MATCH", ridY).Split(' ', '\n')[2]);
-				bool xWhite = x.Req("CURRENT_GAME", ridX, gid).Split(' ')[3] == ridX.ToString();
-				x.Req("GAME_RESULT", ridX, gid, xWhite ? 1 : -1, 3);
-			}
+			x.Login(Pager);
+			y.Login("Second");
+			x.Beat(y, 11);
 		}
 	}
 
@@ -61,6 +57,7 @@ public class RecordGames : IDisposable
 		BinaryReader r;
 		BinaryWriter w;
 		int id;
+		public int Rid;
 
 		public Raw(string server = null)
 		{
@@ -72,7 +69,19 @@ public class RecordGames : IDisposable
 
 		static void Str(BinaryWriter b, string s) { byte[] u = Encoding.UTF8.GetBytes(s); b.Write(u.Length); b.Write(u); }
 
-		public int Login(string name) { return int.Parse(Req("LOGIN", 0, "", name, "kr").Split(' ')[1]); }
+		/// <summary>Signs in as a guest (a new one, or the one with this id; an empty name keeps the name); returns the RID.</summary>
+		public int Login(string name, string id = "") { return Rid = int.Parse(Req("LOGIN", 0, id, name, "kr").Split(' ')[1]); }
+
+		/// <summary>This account wins n ranked games in a row against the other's, by checkmate.</summary>
+		public void Beat(Raw other, int n)
+		{
+			for (int i = 0; i < n; i++) {
+				Assert.StartsWith("#1 0", Req("FIND_MATCH", Rid));
+				int gid = int.Parse(other.Req("FIND_MATCH", other.Rid).Split(' ', '\n')[2]);
+				bool white = Req("CURRENT_GAME", Rid, gid).Split(' ')[3] == Rid.ToString();
+				Req("GAME_RESULT", Rid, gid, white ? 1 : -1, 3);
+			}
+		}
 
 		public string Req(string cmd, params object[] args)
 		{
@@ -266,11 +275,9 @@ public class RecordTests : IClassFixture<RecordGames>, IDisposable
 		Harness.Do("press Agree", "press Login as guest", "wait 1");
 		Assert.Equal(1, csGame.my.RID);
 		using (RecordGames.Raw x = new RecordGames.Raw(server), y = new RecordGames.Raw(server)) {
-			x.Req("LOGIN", 0, csGame.my.UUID, "", "");
-			int ridY = y.Login("Second");
-			x.Req("FIND_MATCH", 1);
-			int gid = int.Parse(y.Req("FIND_MATCH", ridY).Split(' ', '\n')[2]);
-			x.Req("GAME_RESULT", 1, gid, x.Req("CURRENT_GAME", 1, gid).Split(' ')[3] == "1" ? 1 : -1, 3);
+			x.Login("", csGame.my.UUID);
+			y.Login("Second");
+			x.Beat(y, 1);
 		}
 		Harness.Do("press Records", "wait 0.5", "press 1", "type 2", "done", "wait 0.5");
 		Assert.Equal("Second", csDlgRecordList.NPlayer.Name);

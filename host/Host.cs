@@ -402,6 +402,17 @@ public static partial class Host
 			if (m.mMsg != null && !string.IsNullOrEmpty(m.mMsg.strText))
 				add(m, "spot: " + m.mMsg.strText);
 		}
+		// the main menu's globe: the city it has turned to (it stops spinning for one) and how many cities are lit on it
+		csEarth earth = Alive(csMainMenu.goEarth) ? csMainMenu.goEarth.GetComponent<csEarth>() : null;
+		if (earth != null) {
+			int lit = earth.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf), city = -1;
+			for (int i = 0; i < 20 && earth.fRPS <= 0; i++) {
+				Vector2 a = csCity.getCityAngle(i);
+				if (Mathf.Abs(Quaternion.Dot(Quaternion.AngleAxis(a.y, Vector3.left) * Quaternion.AngleAxis(a.x, Vector3.up), earth.transform.rotation)) > 0.9999f)
+					city = i;
+			}
+			add("globe", "globe: " + (city >= 0 ? (csAchievement.Type)city + ", " : "") + lit + " of 20 cities lit");
+		}
 		string board = BoardText();
 		if (board != null)
 			add("board", board);

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi.Multiplayer;
+using UnityEngine.SocialPlatforms;
 
 public delegate void OnTextMessage(int rid, byte[] raw);
 
@@ -97,6 +98,7 @@ public class csGame : csGameHelper
 		champions = new player[3];
 		MainJob.Clear(); ShortMsgQue.Clear(); netMsgs.Clear(); netVoice.Clear(); levels.Clear();
 		tmJobBlock = 0; nRank = 0; nInvitation = 0; bCeremony = false; popup = false;
+		csCity.status = csCity.newAC = 0;
 		ISOCOUNTRY = string.Empty;
 		if (csRealTimeManager.Instance != null)
 			csRealTimeManager.Instance.CleanUp();
@@ -337,6 +339,16 @@ public class csGame : csGameHelper
 		csCity.newAC = 0;
 	}
 
+	/// <summary>The service keeps the player's unlocked cities: they are open again (lit on the globe, not reported twice).</summary>
+	void OnAchievementsLoaded(IAchievement[] achievements)
+	{
+		csAchievement.Type t;
+		foreach (IAchievement a in achievements)
+			if (a.completed && a.id.StartsWith("CITY_") && Enum.TryParse(a.id.Substring(5), true, out t))
+				csCity.status |= 1L << (t - csAchievement.Type.Seoul);
+		ShowCities();
+	}
+
 	public void OnSelectLogin(LOGIN_TYPE type)
 	{
 		typeLogIn = type;
@@ -345,9 +357,10 @@ public class csGame : csGameHelper
 			PlayGamesPlatform.Instance.RegisterInvitationDelegate(OnInvitationReceived);
 			ShortMsgQue.Enqueue(new csAlarmMessage(infoTexts[8], sndIncoming));
 			Social.localUser.Authenticate((bool success) => {
-				if (success)
+				if (success) {
 					Login();
-				else
+					Social.LoadAchievements(OnAchievementsLoaded);
+				} else
 					ShortMsgQue.Enqueue(new csAlarmMessage(infoTexts[9], sndWarnning));
 			});
 		} else {

@@ -7,14 +7,13 @@ using Xunit;
 // Issue 8: start-up, sign-in, main menu, options, language, achievements, ceremony and the Android boundary.
 public class StartupTests : IDisposable
 {
-	// Texts, language and cities are statics of the process: the next test starts clean.
+	// Texts and language are statics of the process: the next test starts clean.
 	public void Dispose()
 	{
 		csText.ParseSheet("English,German\n");
 		csOption.strForceLanguage = string.Empty;
 		Application.systemLanguage = SystemLanguage.English;
 		csLocale.OnChange();
-		csCity.status = csCity.newAC = 0;
 	}
 
 	// The same device started again (same data folder).
@@ -137,20 +136,27 @@ public class StartupTests : IDisposable
 	}
 
 	[Fact]
-	public void AchievementsOpenAndANewCityTurnsTheGlobe()
+	public void AchievementsOpenANewCityTurnsTheGlobeAndBothSurviveARestart()
 	{
-		csCity.status = 0;
 		SignInWithGoogle();
 		Harness.Do("press Achievements");
 		Assert.DoesNotContain("Non-anonymous", Harness.Screen());
 		csAchievement.Open(csAchievement.Type.Paris);	// as csBoard does for a checkmate by a knight
 		Harness.Do("press Options", "press Main Menu", "wait 4");
 		Assert.Equal(100, Social.reported["CITY_PARIS"]);
-		Transform earth = GameObject.Find("_Scene/Earth").transform;
-		Assert.Single(earth.Cast<Transform>(), t => t.gameObject.activeSelf);
-		Vector2 a = csCity.getCityAngle((int)csAchievement.Type.Paris);
-		Quaternion q = Quaternion.AngleAxis(a.y, Vector3.left) * Quaternion.AngleAxis(a.x, Vector3.up);
-		Assert.True(Mathf.Abs(Quaternion.Dot(q, earth.rotation)) > 0.9999f);
+		Assert.Contains("globe: Paris, 1 of 20 cities lit", Harness.Screen());
+		// the same player again: the service's achievements open the city again
+		Engine.RealTime = true;
+		Restart();
+		Harness.Do("wait 1");
+		Assert.Contains("globe: 1 of 20 cities lit", Harness.Screen());
+		Assert.True(csCity.isOpened((int)csAchievement.Type.Paris));
+		Assert.Equal(100, Social.reported["CITY_PARIS"]);
+		// a guest on that device: nothing is loaded
+		Harness.Do("press Options", "press Sign out", "press Login as guest", "wait 1");
+		Restart();
+		Harness.Do("wait 1");
+		Assert.Contains("globe: 0 of 20 cities lit", Harness.Screen());
 	}
 
 	[Fact]

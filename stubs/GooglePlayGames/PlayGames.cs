@@ -205,6 +205,12 @@ namespace GooglePlayGames
 			if (callback != null) callback(user.m_auth);
 		}
 		public void IncrementAchievement(string achievementID, int steps, Action<bool> callback) { ReportProgress(achievementID, 100, callback); }
+		// The signed-in player's achievements, from the service (on a later frame).
+		public void LoadAchievements(Action<IAchievement[]> callback)
+		{
+			IAchievement[] list = user.m_auth ? Social.Stored() : new IAchievement[0];
+			if (callback != null) PlayGamesHelperObject.RunLater(1, () => callback(list));
+		}
 		public void ShowAchievementsUI() { Social.PrintAchievements("Play Games"); }
 		public void ShowLeaderboardUI() { }
 	}

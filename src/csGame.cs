@@ -286,8 +286,10 @@ public class csGame : csGameHelper
 		return bProperty[(int)ITEM.ADS_FREE];
 	}
 
+	/// <summary>A local game: it never reports into a ranked one (nGameRID stays 0).</summary>
 	public void Offline2Player()
 	{
+		nGameRID = 0;
 		player white = new player();
 		player black = new player();
 		white.Copy(my);
@@ -406,27 +408,70 @@ public class csGame : csGameHelper
 				csMainMenu.theMain.UpdateMyInfo();
 			}
 			RequestChampions();
+			// A game left by closing the game (csIntro went straight to the main menu for it) is taken up again.
+			if (nGameRID != 0 && Application.loadedLevel == 1)
+				RequestCurrentGame(OnPendingGame);
 		}, (int)typeLogIn, id, my.Name ?? string.Empty, ISOCOUNTRY);
 	}
 
 	/// <summary>Scene args: RID, RP, LC, Victory, Purchased, UsedStar, Win, Draw, Lose, rank, server id, stars; lines: name, nation.</summary>
 	void ReadAccount(csTextFile src)
 	{
-		my.RID = src.getIntArg(0);
-		my.RP = src.getIntArg(1);
-		my.LC = src.getIntArg(2);
-		my.Victory = src.getIntArg(3);
-		my.Purchased = src.getIntArg(4);
-		my.UsedStar = src.getIntArg(5);
-		my.Win = src.getIntArg(6);
-		my.Draw = src.getIntArg(7);
-		my.Lose = src.getIntArg(8);
+		ReadPlayer(src, my);
 		nRank = src.getIntArg(9);
 		nServerID = src.getIntArg(10);
-		my.Name = src.readNextLine();
-		my.LOC = src.readNextLine();
 		LOCs[my.RID] = my.LOC;
 		bDirty = true;
+	}
+
+	/// <summary>An account scene (as ReadAccount reads it) into p.</summary>
+	static void ReadPlayer(csTextFile src, player p)
+	{
+		p.RID = src.getIntArg(0);
+		p.RP = src.getIntArg(1);
+		p.LC = src.getIntArg(2);
+		p.Victory = src.getIntArg(3);
+		p.Purchased = src.getIntArg(4);
+		p.UsedStar = src.getIntArg(5);
+		p.Win = src.getIntArg(6);
+		p.Draw = src.getIntArg(7);
+		p.Lose = src.getIntArg(8);
+		p.Name = src.readNextLine();
+		p.LOC = src.readNextLine();
+	}
+
+	/// <summary>The saved game (CURRENT_GAME) at the main menu: while it runs, the board takes it up again as PUSH_MATCHED
+	/// does, this player LOCAL and the other REMOTE as the board's "returned" path sets them, from its record and left
+	/// times; once it has ended, its id is cleared. Without an answer the id stays for the next sign-in.</summary>
+	void OnPendingGame(csTextFile src)
+	{
+		if (src.IsEmpty() || Application.loadedLevel != 1)
+			return;
+		int ridWhite = src.getIntArg(2), ridBlack = src.getIntArg(3);
+		if (src.getIntArg(1) != 3 || !src.readScene(49)) {
+			nGameRID = 0;
+			SaveUserData();
+			return;
+		}
+		BoardBackup backup = new BoardBackup(src.readWholeSceneText(), src.getIntArg(2), src.getIntArg(3));
+		bool bWhite = ridWhite == my.RID;
+		net.Request("ACCOUNT", (csTextFile acc) => {
+			if (!acc.readScene(1) || Application.loadedLevel != 1)
+				return;
+			player he = new player();
+			player me = new player();
+			ReadPlayer(acc, he);
+			me.Copy(my);
+			me.RID = my.RID;
+			me.RP = my.RP;
+			csBoard.playerWhite = bWhite ? me : he;
+			csBoard.playerBlack = bWhite ? he : me;
+			csBoard.typeWhite = bWhite ? csBoard.PLAYER_TYPE.LOCAL : csBoard.PLAYER_TYPE.REMOTE;
+			csBoard.typeBlack = bWhite ? csBoard.PLAYER_TYPE.REMOTE : csBoard.PLAYER_TYPE.LOCAL;
+			csBoard.recovery = backup;
+			bBlockReturnOnDisconnect = false;
+			CallLevel(2);
+		}, my.RID, bWhite ? ridBlack : ridWhite);
 	}
 
 	void RequestChampions()

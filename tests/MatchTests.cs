@@ -83,7 +83,8 @@ public class MatchTests : IDisposable
 			b.Send(t);
 			for (int f = 0; f < 150 && Host.BoardText() == before; f++)
 				Host.Frames(1);
-			Assert.True(Host.BoardText() != before, moves[i] + " did not come; the peer shows:\n" + b.Screen());
+			if (Host.BoardText() == before)		// (the peer's screen only then: showing it takes what it printed)
+				Assert.Fail(moves[i] + " did not come; the peer shows:\n" + b.Screen());
 		}
 	}
 
@@ -306,5 +307,31 @@ public class MatchTests : IDisposable
 		Host.Setup(null, data);
 		Host.Start();
 		Assert.Equal(csGame.MAX_STAR, csGame.nStar);
+	}
+
+	[Fact]
+	public void AGameLeftByClosingTheGameIsTakenUpAtTheNextStart()
+	{
+		using (Peer b = Fast()) {
+			SignIn();
+			SignIn(b);
+			StartRanked(b);
+			Play(b, 0, "e2e4", "e7e5", "g1f3", "b8c6");
+			b.Quit();
+			WaitFor("disconnected");
+			// the peer's game is started again on its data folder: it goes straight back to the board, with the moves
+			using (Peer again = new Peer(0, b.Data, false)) {
+				again.Expect("level 2 Board");
+				WaitFor(csGame.infoTexts[3], 10);		// Resuming
+				Assert.DoesNotContain("disconnected", Harness.Screen());
+				// Legal's mate: white wins
+				Play(again, 4, "f1c4", "d7d6", "b1c3", "c8g4", "h2h3", "g4h5", "f3e5", "h5d1", "c4f7", "e8e7", "c3d5");
+				WaitFor("White wins");
+				again.Expect("White wins");
+				Assert.Contains(Host.BoardText(), again.Screen());
+			}
+			Harness.Do("wait 0.5", "answer OK", "press Exit", "answer Exit", "press Records", "wait 0.5");
+		}
+		Assert.Contains("(15 Moves) <Checkmate>", Assert.Single(Harness.Screen().Split('\n'), l => l.StartsWith("row: ")));
 	}
 }

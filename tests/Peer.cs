@@ -101,6 +101,15 @@ public sealed class Peer : IDisposable
 		return s;
 	}
 
+	/// <summary>Ends the peer's host, as a user closes the game; its data folder stays (for a new Peer on it).</summary>
+	public void Quit()
+	{
+		proc.StandardInput.WriteLine("quit");
+		proc.StandardInput.Close();
+		if (!proc.WaitForExit(5000))
+			proc.Kill(true);
+	}
+
 	public void Dispose()
 	{
 		try {

@@ -51,6 +51,10 @@ public class StartupTests : IDisposable
 		Restart();
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Contains("[0] Play now", Harness.Screen());
+		// no server to ask about that game: an Offline 2P game is no part of it (its clocks stand, nothing is reported)
+		Harness.Do("press Offline 2P", "tap e2", "tap e4", "wait 2");
+		Assert.Equal(0, csGame.nGameRID);
+		Assert.Contains("BlackClock/Time: 05:00", Harness.Screen());
 	}
 
 	[Fact]

@@ -1216,7 +1216,7 @@ public class csBoard :  csMobileHelper
 			{	if( IsReplay() )
 				{
 					//first:0 - viewisselected, 3 - type
-					string url = "http://forum.example/MobileBBS/Login.asp?param=";
+					string url = "https://forum.example/MobileBBS/Login.asp?param=";
 					string q;
 					string sScore = "(#" + csGame.my.RID + ")" + csGame.myOrgName;
 					if( csGame.my.RID == playerWhite.RID )	sScore = "♔ " + playerWhite.Name;
@@ -1298,6 +1298,10 @@ public class csBoard :  csMobileHelper
 			case DLG_TYPE.DLG_DRAWGAME:
 				break;
 			case DLG_TYPE.DLG_PROMOTION:
+				if(dialog.nResult < 0)	//escaped: the pawn still has to be promoted
+				{	CreateDialog(DLG_TYPE.DLG_PROMOTION, csText.Type.NONE, dialog.nParam);
+					break;
+				}
 				ReportPromotion(dialog.nParam,
 				                0x0200 + (dialog.nResult << 8)
 				                + (dialog.nParam < 16? 0x0000: 0x0800));
@@ -2181,7 +2185,7 @@ public class csBoard :  csMobileHelper
 				OnAckDraw((RESPONSE)r.nParam1);
 				break;
 			case MSG_TYPE.ReqDraw:
-				OnRequestDraw();
+				OnRequestDraw(r.nParam1);
 				break;
 		}
 	}

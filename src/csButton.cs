@@ -112,7 +112,7 @@ public class csButton : csMobileHelper {
 		// The press animation runs only while the two scales differ. Once t reaches 1, oldScale
 		// snaps to newScale and the animation stops.
 		if (oldScale != newScale) {
-			float	t	= Mathf.Clamp(0.0f, 1.0f, (Time.time - tmAction) * 0.0003f );
+			float	t	= Mathf.Clamp((Time.time - tmAction) * 3.0f, 0.0f, 1.0f );
             if (iconResizable != null)
 			    iconResizable.localScale	= Vector3.Lerp(oldScale, newScale, t);
             if (pan != null)
@@ -174,7 +174,7 @@ public class csButton : csMobileHelper {
     /// </summary>
     private bool    IsMyLineage(Transform t, int nLimit = 1) {
         Transform tp = this.transform.parent;
-        for (int i = 0; i < nLimit; i++) {
+        for (int i = 0; i < nLimit && tp != null; i++) {
             if (t.root == tp) return true;
             tp = tp.parent;
         }

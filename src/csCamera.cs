@@ -43,7 +43,7 @@ public class csCamera : csMobileHelper {
 		Vector3 sideRot	= SideRotation;
 		if ( !bFocusOnBottom ) {
 			sidePos.z	= -sidePos.z;
-			sideRot.x	= 180-sidePos.x;
+			sideRot.x	= 180-sideRot.x;
 		}
 			
 		transform.localPosition	= Vector3.Lerp( TopPosition, sidePos, k );

@@ -91,7 +91,7 @@ public class csDialog : csMobileHelper {
             int n=0;
             for( int i=0; i < xy.y; i++ ) {
                 px = 0.1f-fh*(xy.x-1)*0.5f;
-                for (int j = 0; j < xy.x; j++) {
+                for (int j = 0; j < xy.x && n < com.buttons.Length; j++) {
                     com.buttons[n] = csButton.Create(n, (string)strText[n + 1],
                         com, Vector3.zero
                         );
@@ -155,13 +155,13 @@ public class csDialog : csMobileHelper {
 	}
 	public override void Update() {
 		if (fCountDown != 0) {
-			int	old	= (int)tmCountDown;
+			int	old	= Mathf.FloorToInt(tmCountDown);
 			tmCountDown += Time.deltaTime*fCountDown;
 			// The text refreshes once per whole second. When the count drops below zero, the
 			// dialog reports with no button and stops counting.
-			if (old != (int)tmCountDown ) {
+			if (old != Mathf.FloorToInt(tmCountDown) ) {
 				setText();
-				if ((int)tmCountDown < 0) {
+				if (tmCountDown < 0) {
 					nResult	= -1;
 					OnClick(null);
 					fCountDown = 0;

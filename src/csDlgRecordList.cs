@@ -403,7 +403,7 @@ public class csDlgRecordList : csDialog
 		if (strChat == null || strChat.Length == 0)
 			NID = 0;
 		else
-			NID = int.Parse(strChat);
+			int.TryParse(strChat, out NID);	// an ID that is no number shows one's own records
 		NPlayer = new player();
 		csGame.theGame.RequestRecordList(0, 0, NID, 0, OnAddRecord);
 		csGame.theGame.ShowWait(true);

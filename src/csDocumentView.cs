@@ -121,6 +121,7 @@ public class csDocumentView : csMobileHelper {
         if (bOve) {
             dt = 0;
             dV.Set(0, 0);
+            xyFollow.Set(0, 0);
         }
         camScroll.transform.position	= camOrg + new Vector3(xyScroll.x * fx, xyScroll.y * fy, 0);
 

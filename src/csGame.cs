@@ -294,7 +294,6 @@ public class csGame : csGameHelper
 		player black = new player();
 		white.Copy(my);
 		white.RID = my.RID;
-		white.RP = my.RP;
 		black.RID = -2;
 		black.Name = csText.get(csText.Type.OFFLINE_2PLAYER);
 		black.LOC = white.LOC;
@@ -463,7 +462,6 @@ public class csGame : csGameHelper
 			ReadPlayer(acc, he);
 			me.Copy(my);
 			me.RID = my.RID;
-			me.RP = my.RP;
 			csBoard.playerWhite = bWhite ? me : he;
 			csBoard.playerBlack = bWhite ? he : me;
 			csBoard.typeWhite = bWhite ? csBoard.PLAYER_TYPE.LOCAL : csBoard.PLAYER_TYPE.REMOTE;

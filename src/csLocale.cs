@@ -305,9 +305,9 @@ public class csLocale
 		// try get .NET name.
 		CultureInfo[] lCultures = CultureInfo.GetCultures(CultureTypes.SpecificCultures);
 		foreach (CultureInfo cInfo in lCultures) {
-			// The first culture whose name contains "-XX" wins, so the result is that culture's
+			// The first culture whose name ends in "-XX" wins, so the result is that culture's
 			// region in brackets, for example "Germany" from "German (Germany)".
-			if (cInfo.ToString().ToUpper().Contains("-" + name))
+			if (cInfo.ToString().ToUpper().EndsWith("-" + name))
 			{
 				string longName = cInfo.EnglishName;
 				// A name with no brackets is returned whole.
@@ -352,8 +352,6 @@ public class csLocale
 			}
 		}
 
-		// Note this returns the three-letter Windows region code, not a long name like the paths
-		// above.
-		return ri == null ? name : ri.ThreeLetterWindowsRegionName;
+		return ri == null ? name : ri.EnglishName;
 	}
 }

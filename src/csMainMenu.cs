@@ -238,7 +238,7 @@ public class csMainMenu : csMobileHelper
 			csGame.theGame.OnSelectLogin(csGame.LOGIN_TYPE.Anonymous);
 			break;
 		case ButtonIDs.Forum:
-			string kURL = "http://elroro.example/MobileBBS/Login.asp?param=";
+			string kURL = "https://elroro.example/MobileBBS/Login.asp?param=";
 			// Fields are joined with backspace characters, then Base64 URL-safe encoded into the
 			// query parameter.
 			string kParam = "2" + "\b" + "0" + "\b" + csGame.my.RID + "\b" + csGame.myOrgName + "\b" + csLocale.getLanguage();

@@ -20,7 +20,8 @@ public class csMsInputBox : csMobileHelper
 
 	void OnDestroy()
 	{
-		CloseKeyboard();
+		if (editing == this)
+			CloseKeyboard();
 	}
 
 	public void UpdateText()
@@ -103,11 +104,13 @@ public class csMsInputBox : csMobileHelper
 			{
 				// Cancel restores the last committed text and never fires cbResult.
 				strMaking = msText.strText;
+				editing = null;	// handled here: CloseKeyboard must not commit again
 				CloseKeyboard();
 			}
 			else if (keyboard.done)
 			{
 				UpdateText();
+				editing = null;
 				CloseKeyboard();
 			}
 		}

@@ -169,6 +169,8 @@ public class csMsText : MonoBehaviour
 			sft.Text = strNew;
 			sft.Update();
 		}
+		else if (tmDebug != null)
+			tmDebug.text = strNew;
 	}
 
 

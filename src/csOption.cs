@@ -201,7 +201,7 @@ public class csOption : csMobileHelper
 			case ButtonID.BABEL: csGame.theGame.VolunteerTranslation(); break;
 			case ButtonID.VIDEO_ADS:
 				bVideoAds = !bVideoAds;
-				if (bVideoAds && bVideoAdsInitialized)
+				if (bVideoAds && !bVideoAdsInitialized)
 				{
 					bVideoAdsInitialized = true;
 					csGame.theGame.MakeJavaCall("makeupVideoAds");

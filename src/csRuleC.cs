@@ -213,6 +213,8 @@ bool _updateMove(int id, int x1, int y1)
         if (go.pcs[id].bSide == go.pcs[nDead].bSide)
             return false;
 
+        // Cleared here, as an en passant capture leaves the taken pawn's square behind.
+        set(go.pcs[nDead].x, go.pcs[nDead].y, -1);
         go.pcs[nDead].bCaptured = true;
         go.pcs[nDead].x = -1;
         go.pcs[nDead].y = -1;
@@ -544,35 +546,34 @@ if (bFirstMove && isSafePosition(!bDown, row, col))
 
 void findKnightMove(bool bDown, int row, int col, ArrayList moves)
 {
-// Knight targets are added without an occupancy check, so own-piece squares are removed later when
-// _updateMove rejects them.
+// Like the other pieces, a knight may not land on a square held by its own side.
 if (col > 1)
     {
     if (row > 0)
-        addMove(moves, row - 1, col - 2);
+        addCaptureMove(moves, row - 1, col - 2, bDown);
     if (row < MAXROW)
-        addMove(moves, row + 1, col - 2);
+        addCaptureMove(moves, row + 1, col - 2, bDown);
     }
 if (col < MAXCOL - 1)
     {
     if (row > 0)
-        addMove(moves, row - 1, col + 2);
+        addCaptureMove(moves, row - 1, col + 2, bDown);
     if (row < MAXROW)
-        addMove(moves, row + 1, col + 2);
+        addCaptureMove(moves, row + 1, col + 2, bDown);
     }
 if (row < MAXROW - 1)
     {
     if (col > 0)
-        addMove(moves, row + 2, col - 1);
+        addCaptureMove(moves, row + 2, col - 1, bDown);
     if (col < MAXCOL)
-        addMove(moves, row + 2, col + 1);
+        addCaptureMove(moves, row + 2, col + 1, bDown);
     }
 if (row > 1)
     {
     if (col > 0)
-        addMove(moves, row - 2, col - 1);
+        addCaptureMove(moves, row - 2, col - 1, bDown);
     if (col < MAXCOL)
-        addMove(moves, row - 2, col + 1);
+        addCaptureMove(moves, row - 2, col + 1, bDown);
     }
 }
 

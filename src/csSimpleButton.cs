@@ -60,7 +60,7 @@ void FindProperCamera()
 bool IsMyLineage(Transform t, int nLimit = 1)       // nLimit == 1 will make it as immediate parent
 {     
     Transform parent = transform.parent;
-    for (int i=0; i<nLimit; i++)
+    for (int i=0; i<nLimit && parent != null; i++)
     {
         // This compares the camera's root with this object's ancestors. With nLimit 1 only the
         // direct parent is tested.
@@ -105,6 +105,7 @@ if (Input.GetMouseButtonDown(0) && IsTouched(Input.mousePosition))
 else
 if (Input.GetMouseButtonUp(0) && _bPushed)
     {
+    _bPushed = false;
     if (IsTouched(Input.mousePosition))
         OnClick();
 

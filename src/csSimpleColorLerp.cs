@@ -30,7 +30,7 @@ if (tAutoFlash != 0)
     }
         
 // Easing toward the on colour is faster (x8) than toward the off colour (x3).
-curColor = Color.Lerp(curColor, bResult ? onColor : offColor, Time.deltaTime * (on ? 8 : 3));
+curColor = Color.Lerp(curColor, bResult ? onColor : offColor, Time.deltaTime * (bResult ? 8 : 3));
 if (renderer)
     renderer.material.SetColor(strProperty, curColor);
 if (light)

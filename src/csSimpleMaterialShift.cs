@@ -9,14 +9,12 @@ public class csSimpleMaterialShift : MonoBehaviour {
 // Use this for initialization
 	void Start () {
 		SetPos(fXPos, fYPos);		
-		// Set after SetPos, so the initial offset uses the serialized fVY while scrolling uses
-		// 0.2.
+		// Scrolling uses 0.2, whatever the serialized fVY.
 		fVY = 0.2f;
 	}
 	
 	public void SetPos(float x, float y) {
-		// The y offset comes from fVY, not from y.
-		renderer.material.mainTextureOffset = new Vector2(x, fVY);
+		renderer.material.mainTextureOffset = new Vector2(x, y);
 	}		
 	public void SetMaterial(Material mat) {
 		renderer.material = mat;

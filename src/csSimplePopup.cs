@@ -6,8 +6,9 @@ public class csSimplePopup : MonoBehaviour {
 		this.transform.localScale = Vector3.zero;
 	}
 	public void Popup(bool bUp) {
-		// dV of 2 means opening; a call repeating the current direction does nothing.
-		if((dV == 2.0f) == bUp)
+		// dV of 2 means opening; a call repeating the current direction does nothing, unless the
+		// popup is still inactive and has to be shown.
+		if((dV == 2.0f) == bUp && gameObject.activeSelf)
 			return;
 		if(bUp) {
 			dV = 2.0f;

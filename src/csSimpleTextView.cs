@@ -21,7 +21,7 @@ public class csSimpleTextView : csMobileHelper {
 	
 	float Height = 0;
 	Rect region = new Rect();
-	string[] strActions = null;
+	string[] strActions = new string[0];
 	float dt;
 	float rx;
 	float ry;

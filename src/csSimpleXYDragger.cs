@@ -105,13 +105,12 @@ public class csSimpleXYDragger : MonoBehaviour {
 			}
 		}
 		else if(Input.GetMouseButtonUp(0)) {
-			ray = cam.ScreenPointToRay(Input.mousePosition);
-			if(Physics.Raycast(ray, out hitInfo, Mathf.Infinity, layerMask)) {
-				if(hitInfo.collider == col) 
-					OnEnd();
-			}
+			// A release ends the drag wherever it lands.
+			OnEnd();
 		}
 		else foreach(Touch touch in Input.touches) {
+			if(touch.phase == TouchPhase.Ended)
+				OnEnd();
 			ray = cam.ScreenPointToRay(touch.position);
 			if(Physics.Raycast(ray, out hitInfo, Mathf.Infinity, layerMask)) {
 				if(hitInfo.collider == col) {
@@ -119,8 +118,6 @@ public class csSimpleXYDragger : MonoBehaviour {
 						OnBegin(hitInfo.point);
 					if(touch.phase == TouchPhase.Moved)
 						OnDrag(hitInfo.point);
-					if(touch.phase == TouchPhase.Ended)
-						OnEnd();
 				}
 			}
 		}

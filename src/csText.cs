@@ -1145,7 +1145,7 @@ Szeretné, hogy elfogadja?
 			"Juegos ganados/Juegos favoritos/Juegos publicados",
 			"Fecha/Lado/Resultado/Registro VS/Nombre/Nacion", "Blancas/Negras", "Perder/Empate/Ganar/Mover", "Anterior/Siguiente/Seleccionar",
 			"Alarma de Jaque", "Borrar registros",
-			"Ese registro de repeticion gratuita ha caducado.\n¿Quieres comprar una licencia permanente?\nCuesta {0: D} estrellas.",
+			"Ese registro de repeticion gratuita ha caducado.\n¿Quieres comprar una licencia permanente?\nCuesta {0:D} estrellas.",
 			// 0:item name, 1:price
 			"Estas seguro que quieres \n\"{0:S}\"?\nTe costara {1:D} estrellas.",
 			"No tienes suficientes estrellas.\nCompra estrellas en la tienda, por favor.", "Compra realizada",
@@ -1235,9 +1235,9 @@ la oportunidad desaparecera.",
         if (file.open("Babel", false))
         {
             // The file is read in full before it is closed, so the parse never holds the file open
-            // across frames.
-            ParseSheet(file.readAll());
-            file.close();
+            // across frames; it is closed even when the parse throws.
+            try { ParseSheet(file.readAll()); }
+            finally { file.close(); }
             return true;
         }
         // close is called on the failure path as well as the success path.
@@ -1363,9 +1363,8 @@ la oportunidad desaparecera.",
             return;
 
         nTranslated = 0;
-        // Bounded by the sheet's row count. Indexing txtRscEN[i] assumes the sheet has no more
-        // rows than the English table.
-        for(int i=0; i<babel[csLocale.orgLanguage].Count; i++)
+        // Bounded by the sheet's row count and by the English table, which has a row per Type.
+        for(int i=0; i<babel[csLocale.orgLanguage].Count && i<txtRscEN.Length; i++)
         {
             string src = (string)babel[csLocale.orgLanguage][i];
             if(!string.IsNullOrEmpty(txtRscEN[i]))

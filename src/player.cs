@@ -57,6 +57,7 @@ public class player
 	public void Copy(player src)
 	{
 		Name = src.Name;
+		RP = src.RP;
 		LOC = src.LOC;
 		LC = src.LC;
 		Victory = src.Victory;
@@ -106,8 +107,9 @@ public class player
 		}
 		set
 		{
-			// Caches the texture under its URL only once; a null URL skips the shared cache.
-			if (imgURL != null && !csGame.imgCache.ContainsKey(imgURL))
+			// Caches a loaded texture under its URL only once; a null URL or texture skips the
+			// shared cache.
+			if (value != null && imgURL != null && !csGame.imgCache.ContainsKey(imgURL))
 				csGame.imgCache.Add(imgURL, value); 
 			
 			_image = value;

@@ -123,6 +123,23 @@ public class OfflineTests
 	}
 
 	[Fact]
+	public void NoMoveOntoAnOwnPieceNorAnEnPassantThatUncoversTheKing()
+	{
+		// the knight onto its own pawn, as a peer's move message asks it: refused, and white is still to move
+		Offline();
+		csBoard.theBoard.OnReportMove(csBoard.theBoard.rule.get(6, 0), (4 << 16) + 1);
+		Play("e2e4");
+		Assert.Equal('N', At("g1"));
+		Assert.Equal('P', At("e4"));
+		// d5xe6 en passant would open rank 5 from the a5 rook to the king on h5
+		Load("e1h5 a8a5 d2d5 e7e5");
+		Play("d5e6");
+		Assert.Equal('P', At("d5"));
+		Assert.Equal('p', At("e5"));
+		Assert.NotNull(GameObject.Find("BannedMove(Clone)"));
+	}
+
+	[Fact]
 	public void PromotionDialogGivesEachOfItsFourPieces()
 	{
 		Offline();

@@ -187,7 +187,7 @@ public class RecordTests : IClassFixture<RecordGames>, IDisposable
 		// the forum: game, my RID, my side and name, language
 		Harness.Do("press Forum");
 		string url = Engine.OpenedUrls.Last(), q = url.Substring(url.IndexOf("param=") + 6).Replace('-', '+').Replace('_', '/');
-		Assert.StartsWith("http://forum.example/MobileBBS/Login.asp?param=", url);
+		Assert.StartsWith("https://forum.example/MobileBBS/Login.asp?param=", url);
 		q = Encoding.UTF8.GetString(Convert.FromBase64String(q.PadRight((q.Length + 3) / 4 * 4, '=')));
 		Assert.Equal("2\b" + g.Game + "\b" + g.Rid + "\b" + (g.White ? "\u2654 " : "\u265a ") + csGame.my.Name + "\ben", q);
 		Harness.Do("press Exit", "answer Exit", "wait 0.5");

@@ -42,8 +42,8 @@ public class StartupTests : IDisposable
 		Harness.Do("press Disagree");
 		Assert.True(Host.Quit);
 		// The translation cache: row n is text n; the English column names the Start button.
-		File.WriteAllText(Path.Combine(Application.persistentDataPath, "Babel"),
-			"Key,English\n" + string.Concat(Enumerable.Repeat(",\n", (int)csText.Type.GAME_START)) + ",Play now\n");
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "Babel"),		// (a longer sheet than the built-in tables)
+			"Key,English\n" + string.Concat(Enumerable.Repeat(",\n", (int)csText.Type.GAME_START)) + ",Play now\n" + string.Concat(Enumerable.Repeat(",\n", 200)));
 		Restart();
 		Assert.Equal(4, Application.loadedLevel);
 		PlayerPrefs.SetInt("GameRID", 7);
@@ -80,6 +80,8 @@ public class StartupTests : IDisposable
 		Engine.RealTime = true;
 		Harness.Do("press Sign in with Google", "wait 1");
 		Assert.Equal(rid, csGame.my.RID);
+		Harness.Do("press Offline 2P");
+		Assert.Contains("White/Grade: Class 10", Harness.Screen());
 	}
 
 	[Fact]
@@ -95,7 +97,15 @@ public class StartupTests : IDisposable
 		Assert.Contains("Non-anonymous login required", Harness.Screen());
 		Harness.Do("answer OK", "press Clear Records", "answer OK");
 		Assert.Contains("You don't have enough stars", Harness.Screen());
-		Harness.Do("answer OK", "press Nation", "press Germany", "press OK", "press Bug Report", "press Main Menu");
+		Harness.Do("answer OK", "press Reward Ads", "press Reward Ads");
+		Assert.True(csOption.bVideoAdsInitialized);		// turned on: the video ads are set up
+		Harness.Do("press Nation", "press Germany", "press France");
+		// a press beside the rows, let go over Germany: no click
+		Input.SimulatePress(Vector2.one);
+		Input.SimulateRelease(Host.ScreenPoint(Host.FindButton("Germany", false)));
+		Harness.Do("wait 0.5", "press OK");
+		Assert.Equal("fr", csGameHelper.ISOCOUNTRY);
+		Harness.Do("press Nation", "press Germany", "press OK", "press Bug Report", "press Main Menu");
 		Assert.Contains(Engine.OpenedUrls, u => u.StartsWith("mailto:help@support.example?subject=WCC%20Issue%20Report"));
 		Restart();
 		Harness.Do("press Options");
@@ -177,13 +187,33 @@ public class StartupTests : IDisposable
 	}
 
 	[Fact]
+	public void ADialogLaysOutFiveAnswersAndAnAnswerSinksWhilePressed()
+	{
+		Harness.NewDevice();
+		Harness.Do("press Agree");
+		csDialog d = csDialog.Create(0, new object[] { "Pick", "A", "B", "C", "D", "E" }, csMainMenu.theMain, Vector3.zero).GetComponent<csDialog>();
+		Harness.Do("wait 0.5");
+		Assert.Contains("answers: [0] A  [1] B  [2] C  [3] D  [4] E", Harness.Screen());
+		Component five = Host.FindButton("E", true);
+		Transform pan = five.transform.Find("PANNEL");
+		float z = pan.localScale.z;
+		Input.SimulatePress(Host.ScreenPoint(five));
+		Host.Frames(3);
+		Assert.InRange(pan.localScale.z, z * 0.4f, z * 0.9f);	// on its way to 30 % depth
+		Input.SimulateRelease(Host.ScreenPoint(five));
+		Harness.Do("wait 0.5");
+		Assert.Equal(4, d.nResult);
+		Assert.True(d == null);		// answered: closed
+	}
+
+	[Fact]
 	public void ShopShareHouseAppTapJoyAndAdsStopAtTheAndroidBoundary()
 	{
 		SignInWithGoogle();
 		Harness.Do("press Shop", "press 30 Stars", "press Free Stars", "press Share", "press House App", "press Forum");
 		Assert.Equal(0, csGame.my.Purchased);
 		Assert.Equal(3, csGame.nStar);
-		Assert.Single(Engine.OpenedUrls, u => u.StartsWith("http://elroro.example/MobileBBS/Login.asp?param="));
+		Assert.Single(Engine.OpenedUrls, u => u.StartsWith("https://elroro.example/MobileBBS/Login.asp?param="));
 		// No reward video: with fewer than 3 stars Start looks for a match at once.
 		Harness.Do("press Start", "answer Cancel", "press Start");
 		Assert.Contains("dialog: Finding opponent", Harness.Screen());
@@ -207,6 +237,9 @@ public class StartupTests : IDisposable
 		csOption.strForceLanguage = "Unknown";
 		Assert.Equal(csLocale.EN, csLocale.getDefaultLocale());
 		Assert.False(csLocale.needVolunteer());
+		// a nation's name: by its region code, never by a script tag such as Cyrl or Latn
+		Assert.Equal("Cyprus", csLocale.Convert2ISOToLong("cy"));
+		Assert.Equal("Laos", csLocale.Convert2ISOToLong("la"));
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Issue 6: ranked match, invitation and chat between two players through the server stand-in.
+// Ranked match, invitation and chat between two players through the server stand-in.
 // The game of this process plays against a second host process (Peer).
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 5: two players on one device (Offline 2P: csBoard under csRuleC) and the clock, played by taps through the host.
+// Two players on one device (Offline 2P: csBoard under csRuleC) and the clock, played by taps through the host.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

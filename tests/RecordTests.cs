@@ -1,4 +1,4 @@
-// Issue 7: record list, replay and ladder ranking. Fed once per class: a fool's mate played against a second host process,
+// Record list, replay and ladder ranking. Fed once per class: a fool's mate played against a second host process,
 // and eleven ranked games of two more accounts reported straight to the server stand-in (for a second page of records).
 using System;
 using System.IO;
@@ -118,7 +118,7 @@ public class RecordTests : IClassFixture<RecordGames>, IDisposable
 		Host.SettleFrames = 5;
 		Harness.Do("wait 1");
 		Assert.Equal(g.Rid, csGame.my.RID);
-		// no replay item, no turns used (test 5 changes both)
+		// no replay item, no turns used (ReplayNeedsTheItemForOthersRecordsAndForOwnAfterTenTurns changes both)
 		csGame.nUsedTurn = 0;
 		csGame.bProperty[(int)csGame.ITEM.REPLAY] = false;
 	}

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: start-up, sign-in, main menu, options, language, achievements, ceremony and the Android boundary.
+// Start-up, sign-in, main menu, options, language, achievements, ceremony and the Android boundary.
 public class StartupTests : IDisposable
 {
 	// Texts and language are statics of the process: the next test starts clean.

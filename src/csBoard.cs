@@ -229,7 +229,7 @@ public class csBoard :  csMobileHelper
 
 	private void DoMotion()
 	{	//Motion을 수행한다
-		float tick, rate, y;
+		float rate, y;
 		foreach(Motion m in arrayMotion.ToArray())
 		{
 			if(goPieces[m.id] == null)
@@ -417,15 +417,15 @@ public class csBoard :  csMobileHelper
 		{
 			for (int i = 0; i < 16; i++)
 			{
-				int num = rule.getPrePosition(i);
-				int tmpx = (num & 0xf0) >> 4, tmpy=(num & 0x0f);
+				int nPos = rule.getPrePosition(i);
+				int row = (nPos & 0xf0) >> 4, col=(nPos & 0x0f);
 				if (j == 0)
 				{
-					tmpy = rule.MAXCOL - tmpy;
+					col = rule.MAXCOL - col;
 					if( rule.MAXCOL == 9)
-						tmpx = rule.MAXROW - tmpx;
+						row = rule.MAXROW - row;
 				}
-				CreatePiece(pid, tmpx, tmpy, (num & 0xff00) | j);
+				CreatePiece(pid, row, col, (nPos & 0xff00) | j);
 				pid++;
 			}
 		}
@@ -439,7 +439,7 @@ public class csBoard :  csMobileHelper
 		pcs[id].y = col;
 		pcs[id].nLastMovedTurn = -1;
 		pcs[id].nMoveCount = 0;
-		pcs[id].bSide = ((nType & 0x0800) == 0x0800);
+		pcs[id].bSide = ((nType & UT_WHITECHO) == UT_WHITECHO);
 		pcs[id].bCaptured = false;
 		rule.set(row, col, id);
 		ReCreatePiece(id, true);
@@ -463,7 +463,7 @@ public class csBoard :  csMobileHelper
 		Vector3 sc = goPieces[id].transform.localScale;
 		
 		//Renderng Optimization and Correct Display.
-		goPieces[id].transform.parent = this.gameObject.transform;	
+		goPieces[id].transform.parent = transform;	
 		goPieces[id].transform.localPosition = pos;
 		goPieces[id].transform.localScale = sc;
 
@@ -653,9 +653,9 @@ public class csBoard :  csMobileHelper
 			ClearFocus(false);
 		}
 		//Promotion이 일어나면
-		if( (pcs[id].nType & 0x700) == 0x600 )
+		if( (pcs[id].nType & 0x700) == csRuleC.UT_PAWN )
 		{
-			if( col == 0 || col == 7 )
+			if( col == 0 || col == rule.MAXCOL )
 			{
 				if( recovery == null)
 				{
@@ -672,16 +672,13 @@ public class csBoard :  csMobileHelper
 	private int getHash()
 	{
 		int len = 0;
-		byte b;
 		byte[] hashbyte = new byte[64];
 		foreach(piece pc in pcs)
 		{
 			if(!pc.bCaptured)
 			{
-				b =(byte) ( pc.nType>>8 );	//X<<8는 X부호를 상속!
-				hashbyte[len++]= b;
-				b = (byte)((pc.x << 4) + pc.y);
-				hashbyte[len++]	= b;
+				hashbyte[len++]= (byte) ( pc.nType>>8 );	//X<<8는 X부호를 상속!
+				hashbyte[len++]	= (byte)((pc.x << 4) + pc.y);
 			}
 		}
 		return csNetwork.crc(hashbyte, 0, len, 0xFFFFFFFF);
@@ -690,7 +687,6 @@ public class csBoard :  csMobileHelper
 	private int getNextHash(int nIndex, int row, int col)
 	{
 		//(row, col) 위치에 다른 기물이 포획된 상태.
-		byte b;
 		byte[] hashbyte = new byte[64];
 		int nCaptureIndex = rule.get(row, col);
 		int len = 0;
@@ -698,10 +694,8 @@ public class csBoard :  csMobileHelper
 		{	if(pcs[j].bCaptured || j == nCaptureIndex)
 				continue;
 			
-			b = (byte)(pcs[j].nType >> 8);
-			hashbyte[len++]= b;
-			b = nIndex == j? (byte)( (row<<4) +col ) :(byte)( (pcs[j].x <<4 ) +pcs[j].y );
-			hashbyte[len++] = b;
+			hashbyte[len++]= (byte)(pcs[j].nType >> 8);
+			hashbyte[len++] = nIndex == j? (byte)( (row<<4) +col ) :(byte)( (pcs[j].x <<4 ) +pcs[j].y );
 		}
 		return csNetwork.crc(hashbyte, 0, len, 0xFFFFFFFF);
 	}
@@ -759,7 +753,7 @@ public class csBoard :  csMobileHelper
 		if(!instance)
 		{
 			instance = (GameObject)Instantiate(prefab);
-			instance.transform.parent = this.gameObject.transform;	
+			instance.transform.parent = transform;	
 		}
 		instance.transform.localPosition = pos;
 	}
@@ -777,10 +771,10 @@ public class csBoard :  csMobileHelper
 		int type = pcs[id].nType & 0x0700;
 		if(idTarget < 0)
 		{
-			if(type == 0x0600 && rule.nRuleVersion >= 6)
+			if(type == csRuleC.UT_PAWN && rule.nRuleVersion >= 6)
 				nLastCaptureTurn = rule.nTurn;
 
-			if(type == 0x0600 && row != pcs[id].x)
+			if(type == csRuleC.UT_PAWN && row != pcs[id].x)
 			{	//앙파상이 일어났다.
 				idTarget = rule.get(row, pcs[id].y);
 				if( recovery == null )
@@ -791,10 +785,10 @@ public class csBoard :  csMobileHelper
 				}
 			}
 
-			if(type == 0x0100 && Mathf.Abs(row - pcs[id].x) == 2)
+			if(type == csRuleC.UT_KING && Mathf.Abs(row - pcs[id].x) == 2)
 			{	//    캐슬링
 				//locate rook
-				int idRook = rule.get(row > 4? 7 : 0, col);
+				int idRook = rule.get(row > 4? rule.MAXROW : 0, col);
 				//locate rook dest
 				int newrow = row > 4 ? 5 : 3;
 				//castling!
@@ -1038,8 +1032,8 @@ public class csBoard :  csMobileHelper
 
 	public bool IsShown(DLG_TYPE type = DLG_TYPE.DLG_ALL)
 	{
-		foreach(GameObject obj in popup)
-			if(obj.GetComponent<csDialog>().nDlgID == (int)type)
+		foreach(GameObject goDialog in popup)
+			if(goDialog.GetComponent<csDialog>().nDlgID == (int)type)
 				return true;
 		return false;
 	}
@@ -1172,9 +1166,9 @@ public class csBoard :  csMobileHelper
 			if(info != csText.Type.NONE)
 				strArray[0] += string.Format( csText.get(info),GetPlayerSideName() );
 
-			GameObject obj = csDialog.Create((int)type, strArray, this, FindUIPosition(uiCamera, 0, 0, (-5 + popup.Count)), bIgnoreResult, nTimeout);
-			obj.GetComponent<csDialog>().nParam = nParam;
-			popup.Push(obj);
+			GameObject goDialog = csDialog.Create((int)type, strArray, this, FindUIPosition(uiCamera, 0, 0, (-5 + popup.Count)), bIgnoreResult, nTimeout);
+			goDialog.GetComponent<csDialog>().nParam = nParam;
+			popup.Push(goDialog);
 		}
 	}
 
@@ -1303,8 +1297,8 @@ public class csBoard :  csMobileHelper
 					break;
 				}
 				ReportPromotion(dialog.nParam,
-				                0x0200 + (dialog.nResult << 8)
-				                + (dialog.nParam < 16? 0x0000: 0x0800));
+				                csRuleC.UT_QUEEN + (dialog.nResult << 8)
+				                + (dialog.nParam < 16? 0x0000: UT_WHITECHO));
 				break;
 			case DLG_TYPE.DLG_WAIT_ANSWER:
 				if( dialog.nResult == -1 && !bOpponentAnswered) //timeout
@@ -1643,7 +1637,7 @@ public class csBoard :  csMobileHelper
 			{	//승패판정
 				csClock clockme = bChoMe? WhiteClock : BlackClock;
 				//기록과 관계 없는 발터지기 판정
-				if( type != 0 && !csOption.bCheckAlarm)
+				if( type != QUIT_TYPE.GIVEUP && !csOption.bCheckAlarm)
 				{
 					csAchievement.Open( bWin? csAchievement.Type.Seoul : csAchievement.Type.Tokyo);
 				}
@@ -1661,9 +1655,9 @@ public class csBoard :  csMobileHelper
 					if( type == QUIT_TYPE.CHECKMATE)
 					      switch(pcs[idLastMoved].nType & 0x0700)
 					      {
-					      	case 0x600:	csAchievement.Open( csAchievement.Type.PhnomPenh); break;
-					      	case 0x400:	csAchievement.Open( csAchievement.Type.TajMahal);	break;
-					      	case 0x500:	csAchievement.Open( csAchievement.Type.Paris);	break;
+					      	case csRuleC.UT_PAWN:	csAchievement.Open( csAchievement.Type.PhnomPenh); break;
+					      	case csRuleC.UT_BISHOP:	csAchievement.Open( csAchievement.Type.TajMahal);	break;
+					      	case csRuleC.UT_KNIGHT:	csAchievement.Open( csAchievement.Type.Paris);	break;
 					      }
 					if(type == QUIT_TYPE.STALEMATE_IDLE)	//: 획득조건
 						csAchievement.Open( csAchievement.Type.La);	//재미-50수쿠고승리
@@ -1710,7 +1704,7 @@ public class csBoard :  csMobileHelper
 		OnSetup(nDlgID, nResult);
 	}
 	public void OnSetup(int nDlgID, int nResult)
-	{	int base_index = (nDlgID == 1) ? 16: 0;
+	{	int base_index = (nDlgID == (int)DLG_TYPE.DLG_CHO_SETUP) ? 16: 0;
 		if( (nResult & 0x01) == 0x01)	Reposition(8 + base_index, 10 + base_index);
 		if( (nResult & 0x02) == 0x02)	Reposition(7 + base_index, 9 + base_index);
 		TurnOver();			//턴이 돌아간 이벤트를 호출함
@@ -1823,7 +1817,7 @@ public class csBoard :  csMobileHelper
 	private void OnPromotion(int id, int newType)
 	{
 		int kind = newType & 0x0700;
-		if(!IsPieceIndex(id) || kind < 0x0200 || kind > 0x0500)
+		if(!IsPieceIndex(id) || kind < csRuleC.UT_QUEEN || kind > csRuleC.UT_KNIGHT)
 			return;
 		pcs[id].nType = newType;
 		ReCreatePiece(id);
@@ -1899,12 +1893,12 @@ public class csBoard :  csMobileHelper
 	//For messages				
 	public void OnOpponentQuit(int RID, QUIT_TYPE nAction)
 	{
-		bool bcheck = GetPlayerType(RID) == PLAYER_TYPE.REMOTE;
+		bool bWasRemote = GetPlayerType(RID) == PLAYER_TYPE.REMOTE;
 		switch (nAction)
 		{
 			case QUIT_TYPE.GIVEUP:
 				if( !IsEndOfNetworkGame() && GetPlayerType(RID) != PLAYER_TYPE.NONE)	//이미 기권 처리한 경우는 중복 처리하지 않음.
-					ReportGameResult(!(playerWhite.RID == RID), nAction);
+					ReportGameResult(playerWhite.RID != RID, nAction);
 				break;
 			case QUIT_TYPE.DISCONNECT:
 				bIgnoreRecalcTime = true;
@@ -1921,7 +1915,7 @@ public class csBoard :  csMobileHelper
 				SetPlayerType(RID, PLAYER_TYPE.NONE);
 				break;
 		}
-		if(bcheck && GetPlayerType(RID) == PLAYER_TYPE.NONE)
+		if(bWasRemote && GetPlayerType(RID) == PLAYER_TYPE.NONE)
 		{
 			csGame.ShortMsgQue.Enqueue( new csAlarmMessage( csText.get(csText.Type.REGAME_OPPONENT_QUIT),
 			                                               csGame.theGame.sndAccepted));
@@ -2058,8 +2052,8 @@ public class csBoard :  csMobileHelper
 			csGame.net.Talk((int)MSG_TYPE.AckReGame, (int)RESPONSE.Not_Enough_Star);
 	}
 
-	public void OnAckRegame(RESPONSE nParam1)
-	{	switch (nParam1)
+	public void OnAckRegame(RESPONSE response)
+	{	switch (response)
 		{
 			case RESPONSE.OK:	Regame();	break;
 			case RESPONSE.No:	CreateDialog(DLG_TYPE.DLG_SIMPLECONFIRM, csText.Type.REGAME_DECLINED); break;
@@ -2302,12 +2296,11 @@ public class csBoard :  csMobileHelper
 	{	//본체가 중요하므로 다운캐스트 하지 않음.
 		if(GetPlayerType(id) == PLAYER_TYPE.REMOTE)
 		{
-			csNetwork.typeNotify u;
-			u = new csNetwork.typeNotify();
-			u.nNotifyType = (int)MSG_TYPE.QUIT;
-			u.nParam1 = id;
-			u.nParam2 = csGame.nGameRID == 0 ? 10 : 1;
-			csGame.netMsgs.Enqueue(u);
+			csNetwork.typeNotify notify = new csNetwork.typeNotify();
+			notify.nNotifyType = (int)MSG_TYPE.QUIT;
+			notify.nParam1 = id;
+			notify.nParam2 = (int)(csGame.nGameRID == 0 ? QUIT_TYPE.ENDGAME : QUIT_TYPE.DISCONNECT);
+			csGame.netMsgs.Enqueue(notify);
 		}
 	}
 

@@ -13,10 +13,10 @@ public class csCity : csMobileHelper {
 	public static GameObject Create( int nType, Vector3 pos ) {
 		bool bOpen	= isOpened( nType );
 
-		GameObject obj	= (GameObject)Instantiate( Resources.Load( bOpen ? "Achieve/city" : "Achieve/city_empty" ), pos, Quaternion.identity );
-		obj.GetComponent<csCity>().nType	= nType;
+		GameObject goCity	= (GameObject)Instantiate( Resources.Load( bOpen ? "Achieve/city" : "Achieve/city_empty" ), pos, Quaternion.identity );
+		goCity.GetComponent<csCity>().nType	= nType;
 
-		return obj;
+		return goCity;
 	}
 	
 	/// <summary>
@@ -62,7 +62,7 @@ public class csCity : csMobileHelper {
 	/// </summary>
 	public static GameObject CreateOnEarth( int nType, Transform earth, float r ) {		
 		Quaternion org	= earth.rotation;
-		GameObject star	= (GameObject)MonoBehaviour.Instantiate( (UnityEngine.Object)Resources.Load( "Achieve/Star 1" ), earth.position, Quaternion.identity );
+		GameObject star	= (GameObject)MonoBehaviour.Instantiate( Resources.Load( "Achieve/Star 1" ), earth.position, Quaternion.identity );
 		star.layer		= 0;
 		// Pushes the star just outside the sphere surface so it doesn't sink into the globe mesh.
 		r	*= 1.001f;

@@ -131,9 +131,8 @@ public class csClock : csMobileHelper {
 		bExpired	= false;
 		
 		float tmCS	= tmLeftSecond / 16f;
-		int nCountdown	= Mathf.Min((int)(tmCS/30), nMaxCD);
-		nCountDown		= nCountdown;
-		tmLeft	= tmCS - nCountdown*30;
+		nCountDown		= Mathf.Min((int)(tmCS/30), nMaxCD);
+		tmLeft	= tmCS - nCountDown*30;
 		if ( tmCS <= nMaxCD*30 && tmLeft == 0 ) {
 			nCountDown--;
 			tmLeft	= 30;

@@ -24,7 +24,7 @@ public class csIntro : csMobileHelper
 	{
 		base.Update();
 
-		tmWait = tmWait-Time.deltaTime;
+		tmWait -= Time.deltaTime;
 		// The timeout or an accepted invitation moves on regardless; a key press only counts once
 		// translations have loaded.
 		if (tmWait<0 || csGame.mAcceptedInvitation!=null || (csGame.IsKeyDowned() && bMoveNextScene)) {

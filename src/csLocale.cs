@@ -189,9 +189,9 @@ public class csLocale
 			}
 		}
 
-		// An unmatched or empty code falls back to English (index 1). A null loc throws at
+		// An unmatched or empty code falls back to English. A null loc throws at
 		// ToLower.
-		curLoc = 1;
+		curLoc = EN;
 	}
 	public static int getLocale() { return curLoc; }
 

@@ -64,16 +64,16 @@ public class csRecord : csSimpleButton
 		setText(tSide, csText.get(csText.Type.RL_SIDE).Split('/')[nSide]);
 		string[] s = csText.get(csText.Type.RL_RESULT).Split('/');
 		// s[nResult + 1] means nResult starts at -1; s[3] is the word after the move count.
-		strDate = string.Format("{0:S}({1:D} {2:S})", s[nResult + 1], nMove, s[3]);
+		string strResult = string.Format("{0:S}({1:D} {2:S})", s[nResult + 1], nMove, s[3]);
 		// A result reason, when given, goes on a second line and the result text is enlarged to
 		// fit.
 		if (ResultHow > 0)
 		{
-			strDate += "\n<" + csText.get(csText.Type.RESULT_HOW).Split('/')[ResultHow] + ">";
+			strResult += "\n<" + csText.get(csText.Type.RESULT_HOW).Split('/')[ResultHow] + ">";
 			tResult.localScale = new Vector3(2.5f, 2.5f, 0);
 		}
 
-		setText(tResult, strDate);
+		setText(tResult, strResult);
 		setText(tVSResult, strVSRecord);
 		if (strName == null || strName.Length == 0 || strName.CompareTo("Guest") == 0)
 		{

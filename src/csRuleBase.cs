@@ -34,13 +34,13 @@ public class csRuleBase : UnityEngine.Object
 	{
 		// Piece ids 0-15 are one side and 16-31 the other; the loop checks 15 of each side's 16
 		// pieces.
-		int re = 0, nIdx = bWhiteCho ? 16 : 0;
+		int nCount = 0, nIdx = bWhiteCho ? 16 : 0;
 		for (int i = 0; i < 15; i++)
 		{
-			piece one = go.get(i + nIdx);
-			if (!one.bCaptured && (one.nType & nType) == nType) { re++; }
+			piece p = go.get(i + nIdx);
+			if (!p.bCaptured && (p.nType & nType) == nType) { nCount++; }
 		}
-		return (re);
+		return (nCount);
 	}
 
 	/// <summary>

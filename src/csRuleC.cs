@@ -126,11 +126,11 @@ public override bool isCheckmated(bool bWhiteCho)
 {
     // The pieces checked are those of the base offset (0 or 16), while isKingAttacked picks the
     // king by the opposite mapping (31 when bWhiteCho).
-    int pri = bWhiteCho ? 16 : 0;      
+    int nIdx = bWhiteCho ? 16 : 0;      
 
-    piece pa = go.get(15 + pri);
+    piece king = go.get(15 + nIdx);
     // A captured king counts as mated so that games ending by capture stop here.
-    if (pa.bCaptured)       // capture is rather a checkmate..
+    if (king.bCaptured)       // capture is rather a checkmate..
         return true;
 
     if (!isKingAttacked(bWhiteCho))
@@ -139,20 +139,20 @@ public override bool isCheckmated(bool bWhiteCho)
     // how about king can be escaped by another's move
     for (int i=0; i<16; i++)
     {
-        piece p = go.get(i + pri);
+        piece p = go.get(i + nIdx);
         if (p.bCaptured)
             continue;
 
         // Each candidate move is played on a pushed snapshot of both board and pieces, and both
         // are popped in reverse order on every path. Leaving a pop out would corrupt the real
         // position.
-        ArrayList moves = findMove(i + pri);
+        ArrayList moves = findMove(i + nIdx);
         foreach (Vector2 g in moves)
         {
             go.push();
             push();
             
-            if (_updateMove(i + pri, (int)g.x, (int)g.y))    // move
+            if (_updateMove(i + nIdx, (int)g.x, (int)g.y))    // move
             if (!isKingAttacked(bWhiteCho))    // can I escape checkmate ?
                 {
                 pop();      // restore this
@@ -252,12 +252,12 @@ bool isThereEnpassant(bool bHan, int row, int col)
     if (n < 0 || ((n < 16) == bHan))
         return false;
 
-    piece property = go.get(n);
+    piece pawn = go.get(n);
     // Only a pawn that made exactly one move, and did so in the immediately previous turn, can be
     // taken en passant. After a single-step first move it also qualifies.
-    return ((property.nType & 1792) == UT_PAWN) &&
-        property.nLastMovedTurn == nTurn - 1 &&
-        property.nMoveCount == 1;
+    return ((pawn.nType & 1792) == UT_PAWN) &&
+        pawn.nLastMovedTurn == nTurn - 1 &&
+        pawn.nMoveCount == 1;
 }
 
 /// <summary>
@@ -325,11 +325,11 @@ public override bool isThereCaptureMove(bool bWhiteCho)
 public override bool isKingAttacked(bool bWhiteCho)
 {
     int k = bWhiteCho ? 31 : 15;
-    piece node = go.get(k);
-    if (node.bCaptured)
+    piece king = go.get(k);
+    if (king.bCaptured)
         return false;
 
-    return !isSafePosition(bWhiteCho, node.x, node.y);
+    return !isSafePosition(bWhiteCho, king.x, king.y);
 }
 
 public override bool isSafePosition(bool bMySide, int x, int y)

@@ -1264,7 +1264,7 @@ la oportunidad desaparecera.",
     /// Downloads the sheet and caches it only when it parses. A download error or a missing URL
     /// keeps whatever babel already holds.
     /// </summary>
-    static IEnumerator _LoadBabel(OnBabelLoaded _OnBabelLoaded)
+    static IEnumerator _LoadBabel(OnBabelLoaded cb)
     {
         // Reset first so the translation share reads as unknown while the download is pending. It
         // stays -1 if the download fails.
@@ -1299,7 +1299,7 @@ la oportunidad desaparecera.",
             Debug.Log("No URL found.");
         }
         // Raised whether or not the download or the parse succeeded.
-        if (_OnBabelLoaded != null) _OnBabelLoaded();
+        if (cb != null) cb();
     }
 
 	/// <summary>
@@ -1403,16 +1403,16 @@ la oportunidad desaparecera.",
         // chosen table is returned as an empty text.
         switch (csLocale.getLocale())
         {
-            case 0: return txtRscKO[(int)type];
-            case 2: return txtRscJP[(int)type];
-			case 5: return txtRscCN[(int)type];
-			case 4: return txtRscTW[(int)type];
-			case 3: return txtRscDE[(int)type];
-			case 6: return txtRscES[(int)type];
-			case 8: return txtRscRU[(int)type];
-			case 10: return txtHebrew[(int)type];
-			case 11: return txtHungarian[(int)type];
-			// Every locale number not listed, including 1, 7 and 9, uses the English table.
+            case csLocale.KO: return txtRscKO[(int)type];
+            case csLocale.JP: return txtRscJP[(int)type];
+			case csLocale.CN: return txtRscCN[(int)type];
+			case csLocale.TW: return txtRscTW[(int)type];
+			case csLocale.DE: return txtRscDE[(int)type];
+			case csLocale.ES: return txtRscES[(int)type];
+			case csLocale.RU: return txtRscRU[(int)type];
+			case csLocale.HE: return txtHebrew[(int)type];
+			case csLocale.HU: return txtHungarian[(int)type];
+			// Every locale not listed, EN, PT and IN among them, uses the English table.
 			default: return txtRscEN[(int)type];
         }
     }

@@ -13,14 +13,14 @@ public class csGameHelper : csMobileHelper
 	public static string ISOCOUNTRY = string.Empty;
 	public static RetailMode RETAIL_MODE = RetailMode.Regular;
 	public static bool bPeerLinked = false;
-	private static Queue _threads = Queue.Synchronized(new Queue());
+	private static Queue _uiCalls = Queue.Synchronized(new Queue());
 
 	public override void Update()
 	{
 		// Drains every queued callback on the main thread each frame, including ones enqueued
 		// while draining; the queue is synchronized so other threads may add to it at any time.
-		while (_threads.Count > 0) {
-			_runOnUIthread fun = (_runOnUIthread)_threads.Dequeue();
+		while (_uiCalls.Count > 0) {
+			_runOnUIthread fun = (_runOnUIthread)_uiCalls.Dequeue();
 			fun();
 		}
 	}
@@ -28,7 +28,7 @@ public class csGameHelper : csMobileHelper
 	public void RunOnUIThread(_runOnUIthread proc)
 	{
 		// Safe to call from any thread; proc runs on the next Update, never immediately.
-		_threads.Enqueue(proc);
+		_uiCalls.Enqueue(proc);
 	}
 
 	public void MakeJavaCall(string strFunc)

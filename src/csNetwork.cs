@@ -251,14 +251,14 @@ public class csNetwork
 			Complete(id, GetStr(body, ref pos));
 			break;
 		case K_TALK:
-			typeNotify u = new typeNotify();
-			u.nFrom = GetInt(body, ref pos);
-			u.nNotifyType = GetInt(body, ref pos);
-			u.nParam1 = GetInt(body, ref pos);
-			u.nParam2 = GetInt(body, ref pos);
-			u.nParam3 = GetInt(body, ref pos);
-			u.data = GetBytes(body, ref pos);
-			csGame.netMsgs.Enqueue(u);
+			typeNotify notify = new typeNotify();
+			notify.nFrom = GetInt(body, ref pos);
+			notify.nNotifyType = GetInt(body, ref pos);
+			notify.nParam1 = GetInt(body, ref pos);
+			notify.nParam2 = GetInt(body, ref pos);
+			notify.nParam3 = GetInt(body, ref pos);
+			notify.data = GetBytes(body, ref pos);
+			csGame.netMsgs.Enqueue(notify);
 			break;
 		case K_CONTENT:
 			GetInt(body, ref pos);

@@ -22,11 +22,11 @@ public class csVoice
 		AudioClip clip = AudioClip.Create("voice", nSamples, 1, FREQUENCY, false, false);
 		clip.SetData(data, 0);
 
-		GameObject obj = new GameObject("csVoice");
-		AudioSource source = obj.AddComponent<AudioSource>();
+		GameObject goVoice = new GameObject("csVoice");
+		AudioSource source = goVoice.AddComponent<AudioSource>();
 		source.clip = clip;
 		source.Play();
-		Object.Destroy(obj, (float)nSamples / FREQUENCY + 0.1f);
-		return obj;
+		Object.Destroy(goVoice, (float)nSamples / FREQUENCY + 0.1f);
+		return goVoice;
 	}
 }

@@ -1,16 +1,13 @@
-// Stands in for the system-font plug-in's text component (SysFontText): keeps text, sizes, colour and alignment; measures without glyphs.
+// Stands in for the system-font plug-in's text component (SysFontText): keeps text, sizes and colour; measures without glyphs.
 using System;
 using UnityEngine;
 
 public class SysFontText : MonoBehaviour
 {
-	public enum Alignment { Left = 0, Center = 1, Right = 2 }
-
 	public string Text = string.Empty;
 	public string AppleFontName = string.Empty, AndroidFontName = string.Empty;
 	public int FontSize = 32;
 	public bool IsBold, IsItalic, IsMultiLine = true;
-	public Alignment FontAlignment = Alignment.Left;
 	public int MaxWidthPixels = 2048, MaxHeightPixels = 2048;
 	public Color FontColor = Color.white;
 	public Vector2 Pivot = new Vector2(0.5f, 0.5f);

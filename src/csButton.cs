@@ -30,11 +30,11 @@ public class csButton : csMobileHelper {
     public static GameObject Create(int buttonID, string strText, csMobileHelper handler, Vector3 pos, GameObject anchor = null) {
         if (anchor)
             pos += anchor.transform.position;
-		GameObject l = (GameObject)GameObject.Instantiate( Resources.Load( "UI/txtButton" ), pos, Quaternion.Euler(23.0f, 0, 0) );
-        l.GetComponent<csButton>().buttonID = buttonID;
-        l.GetComponent<csButton>().strText = strText;
-        l.GetComponent<csButton>().handler = handler;
-		return l;
+		GameObject go = (GameObject)GameObject.Instantiate( Resources.Load( "UI/txtButton" ), pos, Quaternion.Euler(23.0f, 0, 0) );
+        go.GetComponent<csButton>().buttonID = buttonID;
+        go.GetComponent<csButton>().strText = strText;
+        go.GetComponent<csButton>().handler = handler;
+		return go;
 	}
     public static GameObject Create(int buttonID, Material mat, csMobileHelper handler, Vector3 pos, GameObject anchor = null) {
         if (anchor)
@@ -124,7 +124,7 @@ public class csButton : csMobileHelper {
             // ZShift buttons rock on X around their start angle by up to 10 degrees. Other buttons
             // spin about Y at 45 degrees per second.
             if (ZShift)
-			    transform.localRotation	= Quaternion.Euler(dafaultRotation.x + Mathf.Cos(Time.time*2)*(10), dafaultRotation.y, dafaultRotation.z );
+			    transform.localRotation	= Quaternion.Euler(dafaultRotation.x + Mathf.Cos(Time.time*2)*10, dafaultRotation.y, dafaultRotation.z );
             else
                 transform.Rotate(Vector3.up, -45*Time.deltaTime, Space.Self);
 			transform.localScale = transform.localScale;
@@ -157,7 +157,7 @@ public class csButton : csMobileHelper {
         }
     }
     private bool    IsTouched(Vector3 posScreen) {
-        Ray ray = myCam.ScreenPointToRay((Vector3)posScreen);
+        Ray ray = myCam.ScreenPointToRay(posScreen);
         RaycastHit hit;
         // The ray hits only colliders on the button's own layer.
         if (Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << gameObject.layer)) {

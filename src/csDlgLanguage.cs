@@ -42,13 +42,13 @@ public class csDlgLanguage : csDialog {
 	
 	//==============================================
 	private void Add( string strTitle, int id ) {
-		GameObject prefab		= (GameObject)Instantiate( pfNationButton );
-		if ( prefab != null ) {
-			csLineItem nB			= prefab.GetComponent<csLineItem>();
-			nB.set	( strTitle, null );
-			nB.handler	= this;
-			nB.id		= id;
-			View.AddLine( prefab.transform, 1 );
+		GameObject goLine		= (GameObject)Instantiate( pfNationButton );
+		if ( goLine != null ) {
+			csLineItem item			= goLine.GetComponent<csLineItem>();
+			item.set	( strTitle, null );
+			item.handler	= this;
+			item.id		= id;
+			View.AddLine( goLine.transform, 1 );
 		}
 	}
 	

@@ -37,15 +37,15 @@ public class csDlgNation : csDialog {
 	
 	//==============================================
 	private void Add( string strTitle, Texture img ) {
-		GameObject prefab		= (GameObject)Instantiate( pfNationButton );
-		if ( prefab != null ) {
-			csLineItem nB			= prefab.GetComponent<csLineItem>();
-			nB.set	( strTitle, img );
-			nB.handler	= this;
+		GameObject goLine		= (GameObject)Instantiate( pfNationButton );
+		if ( goLine != null ) {
+			csLineItem item			= goLine.GetComponent<csLineItem>();
+			item.set	( strTitle, img );
+			item.handler	= this;
 			// Every row uses id 1, so OnClick handles a selection and reads the country from the
 			// row image texture name.
-			nB.id		= 1;
-			View.AddLine( prefab.transform, 1 );
+			item.id		= 1;
+			View.AddLine( goLine.transform, 1 );
 		}
 	}
 	
@@ -60,7 +60,7 @@ public class csDlgNation : csDialog {
 		// saving.
 		case 1:		// Select Nation Flag
 			csLineItem item	= (csLineItem)param;
-			strNewISO	= ((Texture)item.rImage.renderer.material.mainTexture).name;
+			strNewISO	= item.rImage.renderer.material.mainTexture.name;
 			return true;
 		
 		case 2:		// Apply

@@ -137,15 +137,15 @@ public class csDlgRanking : csDialog {
 	private void Add( csTextFile src, int nIndex ) {
 		// Existing row objects are reused when the list is refreshed, and new ones are created
 		// only past the current count.
-		GameObject prefab		= View.GetLineObject( nIndex -1 );
+		GameObject goRanker		= View.GetLineObject( nIndex -1 );
 
-		if ( prefab == null )
-			prefab		= (GameObject)Instantiate( pfRanker );
+		if ( goRanker == null )
+			goRanker		= (GameObject)Instantiate( pfRanker );
 		else
-			prefab.SetActive( true );
+			goRanker.SetActive( true );
 
-		if ( prefab != null ) {		//스텀페이지 아이템 오브젝트 즉 글로벌 랭킹 아이템이 존재유뮤 체크
-			csRanker nB			= prefab.GetComponent<csRanker>();
+		if ( goRanker != null ) {		//스텀페이지 아이템 오브젝트 즉 글로벌 랭킹 아이템이 존재유뮤 체크
+			csRanker ranker			= goRanker.GetComponent<csRanker>();
 
 			player ri	= new player();
 			ri.RP		= src.getIntArg( 1 );
@@ -157,8 +157,8 @@ public class csDlgRanking : csDialog {
 			// LOC and Name follow the numeric arguments as the next two lines, in that order.
 			ri.LOC		= src.readNextLine().ToLower();
 			ri.Name		= src.readNextLine();
-			nB.UpdateRank( src.getIntArg( 0 ), src.getIntArg( 7 ), ri );
-			View.AddLine( prefab.transform, 0.9f );
+			ranker.UpdateRank( src.getIntArg( 0 ), src.getIntArg( 7 ), ri );
+			View.AddLine( goRanker.transform, 0.9f );
 		}
 	}
 	public static string getRecordString( player p ) {

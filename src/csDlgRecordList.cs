@@ -72,18 +72,18 @@ public class csDlgRecordList : csDialog
 		if(csGame.theGame.isAdFreed() == false)
 			goBottomTips.SetActive(false);
 
-		int ii = 0;
+		int i = 0;
 		// Each '/'-separated label fills the next tab in order, so the text must not hold more
 		// parts than tTabs has entries.
-		foreach (string aaa in csText.get(csText.Type.RL_TABS).Split('/'))
+		foreach (string strTab in csText.get(csText.Type.RL_TABS).Split('/'))
 		{
-			csMobileHelper.setText(tTabs[ii], aaa);
-			ii++;
+			csMobileHelper.setText(tTabs[i], strTab);
+			i++;
 		}
 
-		ii = 0;
-		foreach (string bbb in csText.get(csText.Type.RL_BUTTONS).Split('/'))
-			csMobileHelper.setText(tButtons[ii++], bbb);
+		i = 0;
+		foreach (string strButton in csText.get(csText.Type.RL_BUTTONS).Split('/'))
+			csMobileHelper.setText(tButtons[i++], strButton);
 
 
 		Clear(uiRoot);
@@ -166,7 +166,7 @@ public class csDlgRecordList : csDialog
 		vNextLeftTop = Vector3.zero;
 		aspRecordList = src;
 		// Feeding the cache back in must not copy it onto itself or push its expiry forward.
-		if ((object) src != (object) cacheAsp)
+		if (src != cacheAsp)
 		{
 			cacheAsp.Copy(src);
 			// The cache is shared by every instance of this dialog and lives for 30 minutes.
@@ -455,11 +455,11 @@ public class csDlgRecordList : csDialog
 	/// </summary>
 	private string makeShort(string raw, int nBytes)
 	{
-		char[] cc = raw.ToCharArray();
-		for (int n = cc.Length; n > 0; n--)
+		char[] chars = raw.ToCharArray();
+		for (int i = chars.Length; i > 0; i--)
 		{
-			if (Encoding.UTF8.GetBytes(cc, 0, n).Length <= nBytes)
-				return new string(cc, 0, n);
+			if (Encoding.UTF8.GetBytes(chars, 0, i).Length <= nBytes)
+				return new string(chars, 0, i);
 		}
 		return raw;
 	}

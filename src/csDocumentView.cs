@@ -175,7 +175,7 @@ public class csDocumentView : csMobileHelper {
             sc_falpha = 1;
 			dt		= 0;
 			dV.Set(0, 0);
-            ray = camScroll.ViewportPointToRay((Vector3)ScreenToWindowPort(Input.mousePosition) );
+            ray = camScroll.ViewportPointToRay(ScreenToWindowPort(Input.mousePosition) );
             if (Physics.Raycast(ray, out hitTouch)) {
                 // A second press on the same object within 0.2 s of the last press or release
                 // counts as a double click. That press is consumed without starting a drag.

@@ -72,7 +72,7 @@ public class csGraphics
 		} else {
 			Bounds b = new Bounds(t.position, Vector3.zero);
 			for (int i = 0; i < t.childCount; ++i) {
-				Transform ct = t.GetChild(i).transform;
+				Transform ct = t.GetChild(i);
 				Bounds c = GetBounds(ct);
 				if (c.size != Vector3.zero) {
 					if (b.size == Vector3.zero)

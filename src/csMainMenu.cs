@@ -121,31 +121,31 @@ public class csMainMenu : csMobileHelper
 			AdsRemovedInfo.SetActive(true);
 		}
 		
-		int y = DateTime.Now.Year;
+		int nYear = DateTime.Now.Year;
 		// Quarter of the year, 1 to 4: May gives (5-1)/3+1 = 2.
-		int s = ((DateTime.Now.Month-1) / 3) +1;
+		int nSeason = ((DateTime.Now.Month-1) / 3) +1;
 		
-		SeasonInfo.UpdateText(string.Format(csText.get(csText.Type.LADDER_SEASONINFO), y, s));
+		SeasonInfo.UpdateText(string.Format(csText.get(csText.Type.LADDER_SEASONINFO), nYear, nSeason));
 		
-		string r = string.Empty;
+		string strSeasonDay = string.Empty;
 		// Season spans the quarter's first day to the last day of its third month, e.g. quarter 2
 		// runs from April 1 to June 30.
-		DateTime	start			= new DateTime(y, s*3 - 2, 1);
-		DateTime	end				= new DateTime(y, s*3, DateTime.DaysInMonth(y, s*3));
+		DateTime	start			= new DateTime(nYear, nSeason*3 - 2, 1);
+		DateTime	end				= new DateTime(nYear, nSeason*3, DateTime.DaysInMonth(nYear, nSeason*3));
 
 		try {
 			
 			// An unknown culture name throws, so the catch falls back to the device's default
 			// formatting.
 			DateTimeFormatInfo formatInfo = DateTimeFormatInfo.GetInstance(new CultureInfo(csLocale.getCulture()));
-			r = "(" + start.ToString("yyyy MMM d", formatInfo) + "~" +end.ToString("yyyy MMM d", formatInfo) + ")";
+			strSeasonDay = "(" + start.ToString("yyyy MMM d", formatInfo) + "~" +end.ToString("yyyy MMM d", formatInfo) + ")";
 			
 		} catch {
-			r = "(" + start.ToString("yyyy MMM d") + "~" +end.ToString("yyyy MMM d") + ")";
+			strSeasonDay = "(" + start.ToString("yyyy MMM d") + "~" +end.ToString("yyyy MMM d") + ")";
 		}
 			
-		SeasonDay.UpdateText(r);
-		// Round text is picked by offsetting from LADDER_R1 by the player's LC value.
+		SeasonDay.UpdateText(strSeasonDay);
+		// Round text is picked by offsetting from DLG_LC by the player's LC value.
 		mtRound.UpdateText(csText.get(csText.Type.DLG_LC+csGame.my.LC));
 		TextMode.UpdateText(csLocale.getLocalLanguage().Replace(' ', '\n') + 
 				(csLocale.resultLanguage==csLocale.orgLanguage ? string.Empty :

@@ -94,7 +94,7 @@ public class csMobileHelper : MonoBehaviour
 		}
 
 		for (int i = 0; i < tr.childCount; i ++) {
-			if (setText(tr.GetChild(i).transform, strTitle)) {
+			if (setText(tr.GetChild(i), strTitle)) {
 				return true;
 			}
 		}

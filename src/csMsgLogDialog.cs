@@ -158,17 +158,8 @@ public class csMsgLogDialog : csMobileHelper
 		GUI.skin	= skin;
 		Rect rectWin = new Rect();
 		
-		Vector3		min;
-		Vector3		max;
-		Matrix4x4 matrix = GUI.matrix;
-		matrix = matrix.inverse;
-		
-		min = matrix.MultiplyPoint(Camera.main.WorldToScreenPoint(this.inputBox.renderer.bounds.min));
-		
-		matrix = GUI.matrix;
-		matrix = matrix.inverse;
-		
-		max = matrix.MultiplyPoint(Camera.main.WorldToScreenPoint(this.inputBox.renderer.bounds.max));
+		Vector3 min = GUI.matrix.inverse.MultiplyPoint(Camera.main.WorldToScreenPoint(inputBox.renderer.bounds.min));
+		Vector3 max = GUI.matrix.inverse.MultiplyPoint(Camera.main.WorldToScreenPoint(inputBox.renderer.bounds.max));
 		
 		rectWin.width  = max.x - min.x - 20;
 		rectWin.height = max.y - min.y;
@@ -199,11 +190,11 @@ public class csMsgLogDialog : csMobileHelper
 	/// </summary>
 	string	makeShort(string raw, int nBytes)
 	{
-		char[] pC		= raw.ToCharArray();
+		char[] chars		= raw.ToCharArray();
 
-		for (int k=pC.Length; k>0; k--) {
-			if (Encoding.UTF8.GetBytes(pC, 0, k).Length <= nBytes) {
-				return	new string(pC, 0, k);
+		for (int i=chars.Length; i>0; i--) {
+			if (Encoding.UTF8.GetBytes(chars, 0, i).Length <= nBytes) {
+				return	new string(chars, 0, i);
 			}
 		}
 		return	raw;

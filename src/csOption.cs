@@ -122,7 +122,7 @@ public class csOption : csMobileHelper
 		setText(txtCheck, csText.get(bCheckAlarm ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
 		setText(txtHeat, csText.get(bHeatReduce ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
 		setText(txtVideoAds, csText.get(bVideoAds ? csText.Type.OPT_ON : csText.Type.OPT_OFF));
-		// Relies on OPT_CHESS_PIECE1 being followed by one text type per piece set; nPieceSet
+		// Relies on GRP_STANDARD being followed by one text type per piece set; nPieceSet
 		// ranges 0 to MAX_PIECE_SET - 1.
 		setText(txtChessPiece, csText.get(csText.Type.GRP_STANDARD + nPieceSet));
 		csRanker.SetNationFlag(NationFlag, csGameHelper.ISOCOUNTRY);
@@ -319,7 +319,7 @@ public class csOption : csMobileHelper
 		char[] chars = raw.ToCharArray();
 		for (int i = chars.Length; i > 0; i--)
 		{
-			if (UTF8Encoding.UTF8.GetBytes(chars, 0, i).Length <= nBytes) { return (new string(chars, 0, i)); }
+			if (Encoding.UTF8.GetBytes(chars, 0, i).Length <= nBytes) { return (new string(chars, 0, i)); }
 		}
 		return (raw);
 	}

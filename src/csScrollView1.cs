@@ -60,7 +60,7 @@ public class csScrollView1 : MonoBehaviour {
 		// The scale factor and line height come from the first line only; later lines reuse them
 		// until Clear resets them.
 		if(rLine == 0) {
-			Vector3 sz = objScroll.transform.InverseTransformVector(csGraphics.GetBounds(line).size);
+			Vector3 sz = objScroll.InverseTransformVector(csGraphics.GetBounds(line).size);
 			rLine = fRatio / sz.x;
 			hLine = sz.y * rLine;
 		}

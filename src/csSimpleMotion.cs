@@ -75,7 +75,7 @@ if (bOn)
             if (pos.y <= position.y)
                 { 
                     pos.y = position.y - pos.y + position.y;
-                    v = v * -0.5f;
+                    v *= -0.5f;
                     if (v >= 0 && v <= 1.0)
                         v = 0;         
                 }
@@ -90,7 +90,7 @@ if (bOn)
             if (sca.y <= scale.y)
                 { 
                     sca.y = scale.y - sca.y + scale.y;
-                    v = v * -0.5f;
+                    v *= -0.5f;
                     if (v >= 0 && v <= 1.0)
                         v = 0;         
                 }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class csSimpleRollingText : MonoBehaviour
 {
-float t = 0;
-int i = 0;
+float tmNext = 0;
+int nIndex = 0;
 string[] list;
 
 public float fInterval = 5.0f;
@@ -17,18 +17,18 @@ void Start()
 list = csText.get(idRoll).Split('/');
 // This starts at a random entry. Update advances before showing, so the first text shown is the
 // entry after it.
-i = UnityEngine.Random.Range(0, list.Length);
+nIndex = UnityEngine.Random.Range(0, list.Length);
 }
 
 void Update()
 {
-t -= Time.deltaTime;
-if (t <= 0)
+tmNext -= Time.deltaTime;
+if (tmNext <= 0)
     {
-    t = fInterval;
-    i++;
-    // The modulo wraps the index, so i can keep growing without going past the list.
-    msText.UpdateText(list[i % list.Length]);
+    tmNext = fInterval;
+    nIndex++;
+    // The modulo wraps the index, so nIndex can keep growing without going past the list.
+    msText.UpdateText(list[nIndex % list.Length]);
     }
 }
 }

@@ -4,10 +4,6 @@ public class csSimpleSpotSound : csMobileHelper
 {
     static Object pf = null;
 
-    public csSimpleSpotSound()
-    {
-    }
-
     public static Object GetPrefab()
     {
         if (pf == null)

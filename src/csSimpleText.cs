@@ -4,10 +4,6 @@ public class csSimpleText : csMobileHelper
 {
     public csMsText	txt;
 
-    public csSimpleText()
-    {
-    }	
-
     public static csSimpleText Create( Vector3 position, string strMsg )
     {
         // The prefab must carry a csSimpleText component with txt assigned, otherwise the next

@@ -83,7 +83,7 @@ public class csSimpleTextView : csMobileHelper {
 		foreach(Touch touch in Input.touches)
 		{
 			// Converted to default-screen coordinates before testing against region.
-			vec = new Vector3(touch.position.x / rx, touch.position.y / ry); 
+			vec = new Vector2(touch.position.x / rx, touch.position.y / ry); 
 			if(region.Contains(vec))
 			{
 				if(touch.phase == TouchPhase.Began)
@@ -120,7 +120,7 @@ public class csSimpleTextView : csMobileHelper {
 			UpdateTouch();
 		}
 		else {
-			Vector2 mousePos = new Vector3(Input.mousePosition.x / rx, Input.mousePosition.y / ry);
+			Vector2 mousePos = new Vector2(Input.mousePosition.x / rx, Input.mousePosition.y / ry);
 			if(region.Contains(mousePos)) {
 				if (Input.GetMouseButtonDown(0) || Input.GetButtonDown("Fire1"))
 				{
@@ -133,7 +133,7 @@ public class csSimpleTextView : csMobileHelper {
 				{
 					Vector2 delta = mousePos - hingePosition;
 					dt += Time.deltaTime;
-					scrollPosition = scrollPosition + delta;
+					scrollPosition += delta;
 					if(delta != Vector2.zero || dt >= 0.05f) {
 						dV = (dV*3 + delta/dt)/4;
 						dt = 0;
@@ -152,7 +152,7 @@ public class csSimpleTextView : csMobileHelper {
 		}
 		// After release the view keeps gliding, slowing by damperScroll units per second until it
 		// stops.
-		scrollPosition = scrollPosition + dScrollV*Time.deltaTime;
+		scrollPosition += dScrollV*Time.deltaTime;
 		dScrollV.Set(Mathf.MoveTowards(dScrollV.x, 0, damperScroll * Time.deltaTime), Mathf.MoveTowards(dScrollV.y, 0, damperScroll * Time.deltaTime));
 	}
 	
@@ -160,13 +160,13 @@ public class csSimpleTextView : csMobileHelper {
 		SetGUIMatrix();
 		GUI.skin = Skin;
 
-		float ww = 0;
+		float wScrollBar = 0;
 		if(strScene != null) {
 			GUI.Box(new Rect(region.xMin-2, region.yMin-2, region.width+4, region.height+4), string.Empty);
 			// Leaves room for the vertical scrollbar so the text width matches what is measured.
-			ww = Skin.GetStyle("verticalslider").fixedWidth + Skin.GetStyle("verticalslider").margin.horizontal;
+			wScrollBar = Skin.GetStyle("verticalslider").fixedWidth + Skin.GetStyle("verticalslider").margin.horizontal;
 			if(Height == -1) {
-				Height = calcHeight(strScene, region.width-ww);
+				Height = calcHeight(strScene, region.width-wScrollBar);
 				scrollPosition.Set(0,0);
 				dScrollV.Set(0,0);
 			}
@@ -177,15 +177,15 @@ public class csSimpleTextView : csMobileHelper {
 				dScrollV.y = 0;
 			}
 
-			float hh = Height-region.height;
-			if( hh > 0) {
-				if(scrollPosition.y >= hh) {
-					scrollPosition.y = hh;
+			float hScroll = Height-region.height;
+			if( hScroll > 0) {
+				if(scrollPosition.y >= hScroll) {
+					scrollPosition.y = hScroll;
 					dScrollV.y = 0;
 				}
 			}
-			scrollPosition = GUI.BeginScrollView (region, scrollPosition, new Rect(0,0,region.width-ww,Height));
-			GUI.Label (new Rect(0, 0, region.width-ww, Height), strScene);
+			scrollPosition = GUI.BeginScrollView (region, scrollPosition, new Rect(0,0,region.width-wScrollBar,Height));
+			GUI.Label (new Rect(0, 0, region.width-wScrollBar, Height), strScene);
 			GUI.EndScrollView ();
 		}
 		

@@ -62,18 +62,16 @@ public class csSimpleTextView2 : csMobileHelper {
 	}
 	public void CreateButton() {
 		buttons = new GameObject[strActions.Length];
-		int		N = 0;
 
 		float w = 3;
 		// Buttons are 3 units apart starting left of centre.
 		float x = -0.25f * (strActions.Length * w);
 
 		for(int n = 0; n < buttons.Length; n++) {
-			buttons[N] = csButton.Create(N, strActions[N], this, Vector3.zero);
-			buttons[N].transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-			buttons[N].transform.localPosition = new Vector3(x, -4.25f, -0.5f);
+			buttons[n] = csButton.Create(n, strActions[n], this, Vector3.zero);
+			buttons[n].transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+			buttons[n].transform.localPosition = new Vector3(x, -4.25f, -0.5f);
 			x += w;
-			N++;
 		}
 	}
 	public override void OnClick(csButton button) {
